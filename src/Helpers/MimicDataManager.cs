@@ -1,0 +1,53 @@
+using Microsoft.Maui.Devices.Sensors;
+using OfficerReports.Models.Authentication;
+
+namespace OfficerReports.Helpers;
+
+public class MimicDataManager
+{
+    private static MimicData? _mimicData;
+    private static Location? _mimicLocation;
+    public static MimicData? MimicData
+    {
+        get => _mimicData;
+        set
+        {
+            // Clearing the cached location makes the next read parse the new coordinates.
+            _mimicData = value;
+            _mimicLocation = default;
+        }
+    }
+
+    public static Location? MimicLocation
+    {
+        get
+        {
+            if (MimicData == null)
+            {
+                return null;
+            }
+
+            if (_mimicLocation != default)
+            {
+                return _mimicLocation;
+            }
+
+            // double.Parse uses the current culture. If parsing fails the location stays null and
+            // is tried again on the next read.
+            try
+            {
+                _mimicLocation = new Location
+                {
+                    Latitude = double.Parse(MimicData.MimicLatitude),
+                    Longitude = double.Parse(MimicData.MimicLongitude),
+                    Accuracy = 1.0,
+                };
+            }
+            catch (Exception e)
+            {
+            }
+
+            return _mimicLocation;
+        }
+    }
+}

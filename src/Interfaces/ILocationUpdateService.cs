@@ -1,0 +1,14 @@
+namespace OfficerReports.Interfaces;
+
+
+/// <summary>
+/// Named ILocationUpdateService to prevent it from being confused with the Microsoft.Maui.Devices.Sensors.ILocationService
+/// </summary>
+public interface ILocationUpdateService
+{
+    /// <summary>
+    /// Tracking runs between these two calls, and neither takes nor returns a value.
+    /// </summary>
+    void StartLocationTracking();
+    void StopLocationTracking();
+}

@@ -1,0 +1,59 @@
+using OfficerReports.Constants;
+using OfficerReports.Helpers;
+using OfficerReports.Models.Base;
+using OfficerReports.Models.FieldInspection;
+using OfficerReports.Models.Site;
+using OfficerReports.Services.Base;
+using OfficerReports.Services.LocationService;
+
+namespace OfficerReports.Services.FieldInspection;
+
+public interface IFieldInspectionService
+{
+    Task<ApiResponse> CreateFieldInspectionRequest(CreateFieldInspectionRequest request);
+    Task<ApiResponse> GetFieldInspectionOfficerList();
+}
+
+public class FieldInspectionService : ApiBaseService, IFieldInspectionService
+{
+    public async Task<ApiResponse> CreateFieldInspectionRequest(CreateFieldInspectionRequest request)
+    {
+        var locationService= App.ServiceProvider.GetRequiredService<ILocationService>();
+        var location =  await locationService.GetCurrentLocation(isInitialFetching: true);
+        // Without a position the report is neither sent nor cached; the caller gets a response
+        // flagged IgnoreResponse instead.
+        if(location == null)
+        {
+            return new ApiResponse() { IgnoreResponse = true };
+        }
+        // Coordinates are stamped before the connectivity check, so cached reports also carry the
+        // position.
+        request.CreatedLatitude = (decimal)location.Latitude;
+        request.CreatedLongitude = (decimal)location.Longitude;
+            
+        if (CanCallApi())
+        {
+            var response = await ApiClient.Post<ApiRequest, ApiResponse>("Report/InsertInspectionReport", request);
+            return response;
+        }
+        else
+        {
+            var response = await CacheData(request);
+            return response;
+        }
+    }
+
+    public async Task<ApiResponse> GetFieldInspectionOfficerList()
+    {
+        var masterData = GetCachedApiData<MasterDataDto>() as MasterData;
+        // Always reports success from cache; Data stays null when no master data is cached.
+        var response = new ApiResponse() { IsCached = true, Status = true, StatusCode = 200 };
+        
+        if (masterData != null)
+        {
+            response.Data = masterData.Officers;
+        }
+        
+        return response;
+    }
+}
