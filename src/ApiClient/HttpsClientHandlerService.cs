@@ -1,4 +1,3 @@
-using Javax.Net.Ssl;
 using Xamarin.Android.Net;
 
 namespace OfficerReports.ApiClient

@@ -1,8 +1,4 @@
 using Realms;
-using OfficerReports.Models.Schedule;
-using OfficerReports.Models.Orders;
-using OfficerReports.Models.Visit;
-using OfficerReports.Models.Break;
 
 namespace OfficerReports.Helpers;
 

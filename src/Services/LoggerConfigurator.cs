@@ -1,4 +1,5 @@
 using Microsoft.Extensions.Logging;
+using OfficerReports.Constants;
 using OfficerReports.Helpers;
 using OfficerReports.Interfaces;
 using OfficerReports.Models.Authentication;
@@ -12,12 +13,12 @@ namespace OfficerReports.Services
 {
     public class LoggerConfigurator : ILoggerConfigurator
     {
-        public void ConfigureLogging(User user)
+        public void ConfigureLogging(Models.Authentication.User user)
         {
             ReConfigureLogging(user);
         }
 
-        public static void SetSite(User user, ClientSite site) 
+        public static void SetSite(Models.Authentication.User user, ClientSite site) 
         {
             // With no user nothing is re-initialised, so the previous user and site tags stay in
             // place.
@@ -25,7 +26,7 @@ namespace OfficerReports.Services
             ReConfigureLogging(user, site);
         } 
         
-        private static void ReConfigureLogging(User user, ClientSite? site = null)
+        private static void ReConfigureLogging(Models.Authentication.User user, ClientSite? site = null)
         {
             // The SDK is closed and started again on every call, so the scope set below belongs to
             // a fresh instance for this user and site.
@@ -60,8 +61,9 @@ namespace OfficerReports.Services
         }
 
 
-        static string Dsn => Utility.Configuration(
-            android: "YOUR_SENTRY_ANDROID_DSN",
-            iOS: "YOUR_SENTRY_IOS_DSN");
+        /// <summary>
+        /// From a setting; empty leaves Sentry off.
+        /// </summary>
+        static string Dsn => AppConstants.SentryDsn;
     }
 }

@@ -8,37 +8,8 @@ namespace OfficerReports.Resources.Strings {
     // class via a tool like ResGen or Visual Studio.
     // To add or remove a member, edit your .ResX file then rerun ResGen
     // with the /str option, or rebuild your VS project.
-    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.ResXFileCodeGenerator", "16.0.0.0")]
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-    internal partial class AppResource {
-        /// <summary>
-        ///   Returns the cached ResourceManager instance used by this class.
-        /// </summary>
-        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        internal static global::System.Resources.ResourceManager ResourceManager {
-            get {
-                if (object.ReferenceEquals(resourceMan, null)) {
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("OfficerReports.Resources.Strings.AppResource", typeof(AppResource).Assembly);
-                    resourceMan = temp;
-                }
-                return resourceMan;
-            }
-        }
+    partial class AppResource {
         
-        /// <summary>
-        ///   Overrides the current thread's CurrentUICulture property for all
-        ///   resource lookups using this strongly typed resource class.
-        /// </summary>
-        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        internal static global::System.Globalization.CultureInfo Culture {
-            get {
-                return resourceCulture;
-            }
-            set {
-                resourceCulture = value;
-            }
-        }
         
         /// <summary>
         ///   Looks up a localized string similar to Link a new Prevent Matic for &gt;2 Years Old.
@@ -58,14 +29,6 @@ namespace OfficerReports.Resources.Strings {
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Alert.
-        /// </summary>
-        internal static string Alert {
-            get {
-                return ResourceManager.GetString("Alert", resourceCulture);
-            }
-        }
         
         /// <summary>
         ///   Looks up a localized string similar to Are you sure?.
@@ -76,14 +39,6 @@ namespace OfficerReports.Resources.Strings {
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Cancel.
-        /// </summary>
-        internal static string Cancel {
-            get {
-                return ResourceManager.GetString("Cancel", resourceCulture);
-            }
-        }
         
         /// <summary>
         ///   Looks up a localized string similar to Are you sure you want to delete this entry?.

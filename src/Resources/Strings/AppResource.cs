@@ -12,7 +12,7 @@ namespace OfficerReports.Resources.Strings {
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "15.1.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-    public class AppResource {
+    public partial class AppResource {
         
         /// <summary>
         /// Stays null until the first read of ResourceManager, so no resource lookup happens while

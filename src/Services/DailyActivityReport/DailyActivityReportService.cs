@@ -7,12 +7,6 @@ using OfficerReports.Services.Base;
 
 namespace OfficerReports.Services.DailyActivityReport;
 
-public interface IDailyActivityReportService
-{
-    Task<ApiResponse> GetObservationTypes();
-    Task<ApiResponse> CreateDailyActivityReportRequest(CreateDailyActivityReportRequest request);
-}
-
 public class DailyActivityReportService : ApiBaseService, IDailyActivityReportService
 {
     public async Task<ApiResponse> GetObservationTypes()

@@ -8,12 +8,6 @@ using OfficerReports.Services.LocationService;
 
 namespace OfficerReports.Services.FieldInspection;
 
-public interface IFieldInspectionService
-{
-    Task<ApiResponse> CreateFieldInspectionRequest(CreateFieldInspectionRequest request);
-    Task<ApiResponse> GetFieldInspectionOfficerList();
-}
-
 public class FieldInspectionService : ApiBaseService, IFieldInspectionService
 {
     public async Task<ApiResponse> CreateFieldInspectionRequest(CreateFieldInspectionRequest request)

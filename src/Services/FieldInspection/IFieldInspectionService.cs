@@ -1,6 +1,4 @@
 using OfficerReports.Models.Base;
-using OfficerReports.Models.Vacation;
-using OfficerReports.Pages.Home;
 using OfficerReports.Services.Base;
 using System.Threading.Tasks;
 using OfficerReports.Models.FieldInspection;

@@ -1,4 +1,5 @@
 using Microsoft.Extensions.Logging;
+using OfficerReports.Constants;
 using OfficerReports.Helpers;
 using OfficerReports.Models.Authentication;
 using OfficerReports.Models.LoneWorkerSafetyCheck;
@@ -26,7 +27,7 @@ public class OneSignalNotificationService : IOneSignalNotificationService
     #endregion
 
     #region Public Properties
-    public string ApplicationId => "00000000-0000-0000-0000-000000000000";
+    public string ApplicationId => AppConstants.OneSignalAppId;
     /// <summary>
     /// Static, so the ids are shared by every instance and kept for the life of the process; no
     /// code here removes them.
@@ -126,7 +127,7 @@ public class OneSignalNotificationService : IOneSignalNotificationService
     /// Login specific user
     /// </summary>
     /// <param name="user"> To get user id and customer id</param>
-    public void Login(User user)
+    public void Login(Models.Authentication.User user)
     {
         // External id joins customer and user, e.g. CustomerId 12 and UserId 345 give "12-345".
         var externalUserId = $"{user.CustomerId}-{user.UserId}";

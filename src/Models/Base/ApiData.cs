@@ -1,0 +1,8 @@
+namespace OfficerReports.Models.Base;
+
+/// <summary>
+/// Base of every model the API returns.
+/// </summary>
+public class ApiData
+{
+}

@@ -1,0 +1,11 @@
+using OfficerReports.Views.Base;
+
+namespace OfficerReports.Views;
+
+public partial class LoginView : ContentPageBase
+{
+    public LoginView()
+    {
+        InitializeComponent();
+    }
+}

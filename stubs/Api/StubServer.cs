@@ -1,0 +1,31 @@
+using System.Text.Json;
+using OfficerReports.StubApi.Endpoints;
+
+namespace OfficerReports.StubApi;
+
+public static class StubServer
+{
+    /// <summary>
+    /// Builds the server on a loopback address, with a fresh store seeded from seed.json.
+    /// </summary>
+    public static WebApplication Create(string url, string seedPath = null)
+    {
+        var uri = new Uri(url);
+        if (!System.Net.IPAddress.IsLoopback(System.Net.IPAddress.Parse(uri.Host)))
+            throw new ArgumentException("The stub server listens on a loopback address only", nameof(url));
+
+        var builder = WebApplication.CreateSlimBuilder();
+        builder.WebHost.UseUrls(url);
+        builder.Logging.ClearProviders();
+        builder.Services.AddSignalR();
+        builder.Services.ConfigureHttpJsonOptions(o => o.SerializerOptions.PropertyNamingPolicy = JsonNamingPolicy.CamelCase);
+
+        var store = Store.Load(seedPath ?? Path.Combine(AppContext.BaseDirectory, "seed.json"));
+        builder.Services.AddSingleton(store);
+
+        var app = builder.Build();
+        AccountEndpoints.Map(app, store);
+        SiteEndpoints.Map(app, store);
+        return app;
+    }
+}

@@ -1,0 +1,132 @@
+using System.Net;
+using System.Net.Sockets;
+using System.Text.Json.Nodes;
+using System.Windows.Input;
+using Microsoft.AspNetCore.Builder;
+using OfficerReports.Host;
+using OfficerReports.StubApi;
+using OfficerReports.ViewModels.Base;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace OfficerReports.Tests;
+
+/// <summary>
+/// The stub back end on a free loopback port and the app started in the host against it; pages
+/// are driven as a tap would drive them.
+/// </summary>
+public sealed class AppDriver : IAsyncDisposable
+{
+    private WebApplication _server;
+
+    public PhoneHost Phone { get; private set; }
+    public Store Store { get; private set; }
+    public string DataDirectory { get; private set; }
+    public string ServerUrl { get; private set; }
+
+    public static async Task<AppDriver> Start()
+    {
+        var driver = new AppDriver
+        {
+            DataDirectory = Path.Combine(Path.GetTempPath(), "OfficerReports.Tests", Guid.NewGuid().ToString("N"))
+        };
+        driver.ServerUrl = $"http://127.0.0.1:{FreePort()}";
+        driver._server = StubServer.Create(driver.ServerUrl);
+        driver.Store = (Store)driver._server.Services.GetService(typeof(Store));
+        await driver._server.StartAsync();
+        Environment.SetEnvironmentVariable("OFFICERREPORTS_API_URL", driver.ServerUrl + "/");
+        driver.Phone = PhoneHost.Start(driver.DataDirectory);
+        return driver;
+    }
+
+    /// <summary>
+    /// Closes the app and starts it again on the same phone data, as a restart does.
+    /// </summary>
+    public void Restart()
+    {
+        Phone = PhoneHost.Start(DataDirectory);
+    }
+
+    public Page CurrentPage => Phone.CurrentPage;
+
+    public async Task<T> Page<T>() where T : Page
+    {
+        await Until(() => CurrentPage is T, $"page {typeof(T).Name}, showing {CurrentPage?.GetType().Name}");
+        return (T)CurrentPage;
+    }
+
+    public async Task<T> ViewModel<T>() where T : class
+    {
+        await Until(() => CurrentPage?.BindingContext is T, $"view model {typeof(T).Name}");
+        return (T)CurrentPage.BindingContext;
+    }
+
+    /// <summary>
+    /// Runs a command as a tap on its button does, and waits for the view model to be idle again.
+    /// </summary>
+    public async Task Tap(ICommand command, object parameter = null)
+    {
+        Assert.True(command.CanExecute(parameter), "the command cannot run");
+        if (command is CommunityToolkit.Mvvm.Input.IAsyncRelayCommand asyncCommand)
+            await asyncCommand.ExecuteAsync(parameter);
+        else
+            command.Execute(parameter);
+        await Idle();
+    }
+
+    /// <summary>
+    /// Waits until the current page's view model has no call under way.
+    /// </summary>
+    public async Task Idle()
+    {
+        await Task.Delay(50);
+        await Until(() => CurrentPage?.BindingContext is not ViewModelBase vm || !vm.IsBusy, "the page to be idle");
+    }
+
+    public static async Task Until(Func<bool> condition, string what = "the condition", int timeoutMs = 10000)
+    {
+        var start = DateTime.UtcNow;
+        while (!condition())
+        {
+            if ((DateTime.UtcNow - start).TotalMilliseconds > timeoutMs)
+                Assert.Fail($"Timed out waiting for {what}");
+            await Task.Delay(25);
+        }
+    }
+
+    public async Task<Host.Alert> AlertContaining(string text)
+    {
+        await Until(() => Phone.Alerts.Any(a => (a.Message ?? string.Empty).Contains(text)), $"an alert saying '{text}'");
+        return Phone.Alerts.Last(a => (a.Message ?? string.Empty).Contains(text));
+    }
+
+    public List<JsonObject> Records(string collection)
+    {
+        lock (Store.Sync) return Store[collection].ToList();
+    }
+
+    /// <summary>
+    /// The input fields of the current page.
+    /// </summary>
+    public List<Controls.Entry> Entries()
+    {
+        var entries = new List<Controls.Entry>();
+        Helpers.ViewExtension.FindViews(CurrentPage, ref entries);
+        return entries;
+    }
+
+    public async ValueTask DisposeAsync()
+    {
+        await _server.StopAsync();
+        await _server.DisposeAsync();
+    }
+
+    private static int FreePort()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        return port;
+    }
+}
