@@ -1,6 +1,7 @@
 using OfficerReports.Helpers;
 using OfficerReports.Interfaces;
 using OfficerReports.Services.Notifications;
+using OfficerReports.Services.OfflineBrowsing;
 using OfficerReports.Services.User;
 using OfficerReports.Views;
 
@@ -13,6 +14,7 @@ public partial class App : Application
         ServiceProvider = serviceProvider;
         InitializeComponent();
         serviceProvider.GetRequiredService<IOneSignalNotificationService>().Initialize();
+        serviceProvider.GetRequiredService<IDataSyncService>().Start();
     }
 
     /// <summary>

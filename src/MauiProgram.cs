@@ -3,6 +3,13 @@ using OfficerReports.ApiClient;
 using OfficerReports.Interfaces;
 using OfficerReports.Services;
 using OfficerReports.Services.Connectivity;
+using OfficerReports.Services.DailyActivityReport;
+using OfficerReports.Services.FieldInspection;
+using OfficerReports.Services.LocationService;
+using OfficerReports.Services.MaintenanceReport;
+using OfficerReports.Services.OfflineBrowsing;
+using OfficerReports.Services.SiteCheckReport;
+using OfficerReports.Services.Storage;
 using OfficerReports.Services.Dialog;
 using OfficerReports.Services.LoneWorkerSafetyCheck;
 using OfficerReports.Services.Navigation;
@@ -10,6 +17,10 @@ using OfficerReports.Services.Notifications;
 using OfficerReports.Services.SiteService;
 using OfficerReports.Services.User;
 using OfficerReports.ViewModels;
+using OfficerReports.ViewModels.DailyActivityReport;
+using OfficerReports.ViewModels.FieldInspection;
+using OfficerReports.ViewModels.MaintenanceReport;
+using OfficerReports.ViewModels.SiteCheckReport;
 using OfficerReports.ViewModels.Site;
 using OfficerReports.ViewModels.User;
 
@@ -41,6 +52,14 @@ public static class MauiProgram
         services.AddSingleton<ISiteService, SiteService>();
         services.AddSingleton<ILoneWorkerSafetyCheckNotificationService, LoneWorkerSafetyCheckNotificationService>();
         services.AddSingleton<IOneSignalNotificationService, OneSignalNotificationService>();
+        services.AddSingleton<IFileStorageService, FileStorageService>();
+        services.AddSingleton<IAzureStorageService, AzureStorageService>();
+        services.AddSingleton<IDataSyncService, DataSyncService>();
+        services.AddSingleton<ILocationService, LocationService>();
+        services.AddSingleton<IDailyActivityReportService, DailyActivityReportService>();
+        services.AddSingleton<ISiteCheckReportService, SiteCheckReportService>();
+        services.AddSingleton<IFieldInspectionService, FieldInspectionService>();
+        services.AddSingleton<IMaintenanceReportService, MaintenanceReportService>();
     }
 
     private static void RegisterViewModels(IServiceCollection services)
@@ -50,5 +69,9 @@ public static class MauiProgram
         services.AddTransient<MenuViewModel>();
         services.AddTransient<SiteListViewModel>();
         services.AddTransient<SiteMenuViewModel>();
+        services.AddTransient<DailyActivityReportViewModel>();
+        services.AddTransient<SiteCheckReportViewModel>();
+        services.AddTransient<FieldInspectionViewModel>();
+        services.AddTransient<MaintenanceReportViewModel>();
     }
 }

@@ -203,7 +203,21 @@ public class HostPicker : IFilePicker, IMediaPicker
 {
     public Queue<string> Files { get; } = new();
 
-    private FileResult Next() => Files.Count == 0 ? null : new FileResult(Files.Dequeue());
+    private FileResult Next()
+    {
+        if (Files.Count == 0)
+            return null;
+        var path = Files.Dequeue();
+        var contentType = Path.GetExtension(path).ToLowerInvariant() switch
+        {
+            ".jpg" or ".jpeg" => "image/jpeg",
+            ".png" => "image/png",
+            ".pdf" => "application/pdf",
+            ".txt" => "text/plain",
+            _ => "application/octet-stream"
+        };
+        return new FileResult(path, contentType);
+    }
 
     public Task<FileResult> PickAsync(PickOptions options = null) => Task.FromResult(Next());
 

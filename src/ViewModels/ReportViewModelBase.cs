@@ -2,7 +2,6 @@ using System.Collections.ObjectModel;
 using CommunityToolkit.Mvvm.Input;
 using Newtonsoft.Json;
 using OfficerReports.Constants;
-using OfficerReports.Extensions;
 using OfficerReports.Helpers;
 using OfficerReports.Models;
 using OfficerReports.Models.Base;
@@ -282,10 +281,10 @@ public abstract partial class ReportViewModelBase : ViewModelBase
         var user = UserService.GetLoggedInUserInfo();
         Officer = user?.FullName;
 
-        Site = Controls.SiteMenu.SiteMenuViewModel.Site?.SiteName;
-        Client = Controls.SiteMenu.SiteMenuViewModel.Site?.ClientName;
+        Site = SiteMenuViewModel.Site?.SiteName;
+        Client = SiteMenuViewModel.Site?.ClientName;
         // With no selected site the id falls back to 0.
-        ClientSiteId = Controls.SiteMenu.SiteMenuViewModel.Site?.ClientSiteId ?? 0;
+        ClientSiteId = SiteMenuViewModel.Site?.ClientSiteId ?? 0;
     }
 
     protected virtual EntityRequest GetEntityRequest(ApiResponse response)

@@ -5,6 +5,10 @@ using OfficerReports.Resources.Strings;
 using OfficerReports.Services.Notifications;
 using OfficerReports.Services.User;
 using OfficerReports.ViewModels.Base;
+using OfficerReports.Views.DailyActivityReport;
+using OfficerReports.Views.FieldInspection;
+using OfficerReports.Views.MaintenanceReport;
+using OfficerReports.Views.SiteCheckReport;
 
 namespace OfficerReports.ViewModels;
 
@@ -149,6 +153,18 @@ public partial class SiteMenuViewModel : ViewModelBase
     #endregion
 
     #region Commands
+
+    [RelayCommand]
+    private Task DailyActivityReport() => NavigationService.PushAsync(new DailyActivityReportView());
+
+    [RelayCommand]
+    private Task SiteCheckReport() => NavigationService.PushAsync(new SiteCheckReportView());
+
+    [RelayCommand]
+    private Task FieldInspection() => NavigationService.PushAsync(new FieldInspectionView());
+
+    [RelayCommand]
+    private Task MaintenanceReport() => NavigationService.PushAsync(new MaintenanceReportView());
 
     [RelayCommand]
     private Task SwitchSite() => NavigationService.PopAsync();

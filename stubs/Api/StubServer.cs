@@ -26,6 +26,8 @@ public static class StubServer
         var app = builder.Build();
         AccountEndpoints.Map(app, store);
         SiteEndpoints.Map(app, store);
+        ReportEndpoints.Map(app, store);
+        StorageEndpoints.Map(app, store);
         return app;
     }
 }

@@ -106,13 +106,30 @@ public sealed class AppDriver : IAsyncDisposable
     }
 
     /// <summary>
-    /// The input fields of the current page.
+    /// The views of a type on the current page, such as its input fields.
     /// </summary>
-    public List<Controls.Entry> Entries()
+    public List<T> Find<T>()
     {
-        var entries = new List<Controls.Entry>();
-        Helpers.ViewExtension.FindViews(CurrentPage, ref entries);
-        return entries;
+        var views = new List<T>();
+        Helpers.ViewExtension.FindViews(CurrentPage, ref views);
+        return views;
+    }
+
+    public List<Controls.Entry> Entries() => Find<Controls.Entry>();
+
+    /// <summary>
+    /// Attaches a new file with the given text through the page's first file upload control.
+    /// </summary>
+    public async Task<string> AttachFile(string name, string text, int control = 0)
+    {
+        var path = Path.Combine(DataDirectory, name);
+        await File.WriteAllTextAsync(path, text);
+        Phone.Picker.Files.Enqueue(path);
+        var upload = Find<Controls.FileUpload>()[control];
+        var count = upload.Files?.Count ?? 0;
+        upload.PickFileCommand.Execute(null);
+        await Until(() => upload.Files?.Count == count + 1, "the attached file");
+        return path;
     }
 
     public async ValueTask DisposeAsync()

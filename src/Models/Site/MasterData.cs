@@ -1,4 +1,7 @@
 using OfficerReports.Models.Base;
+using OfficerReports.Models.DailyActivityReport;
+using OfficerReports.Models.MaintenanceReport;
+using OfficerReports.Models.Scheduler;
 
 namespace OfficerReports.Models.Site;
 
@@ -7,4 +10,7 @@ namespace OfficerReports.Models.Site;
 /// </summary>
 public class MasterData : ApiData
 {
+    public ObservationType ObservationData { get; set; }
+    public List<Officer> Officers { get; set; }
+    public MaintenanceType MaintenanceType { get; set; }
 }

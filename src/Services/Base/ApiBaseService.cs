@@ -1,6 +1,7 @@
 using OfficerReports.ApiClient;
 using OfficerReports.Helpers;
 using OfficerReports.Interfaces;
+using OfficerReports.Models;
 using OfficerReports.Models.Base;
 using OfficerReports.Resources.Strings;
 using Realms;
@@ -49,6 +50,36 @@ public class ApiBaseService
             IsCached = true,
             CachedDataId = id,
             Message = AppResource.Report_Cached
+        });
+    }
+
+    /// <summary>
+    /// Keeps a report's files in Realm to be uploaded later: with the cached report (reportId) or,
+    /// when only their upload failed, with the server's report id the files carry (EntityId).
+    /// </summary>
+    public void CacheFiles(IList<Models.FileInfo> files, Guid reportId, int entityType, string purpose, string section, int customerId, int siteId, int customReportId = 0)
+    {
+        var realm = RealmService.GetRealm();
+        realm.Write(() =>
+        {
+            foreach (var file in files)
+            {
+                realm.Add(new FileInfoDto
+                {
+                    ReportId = reportId,
+                    EntityId = file.EntityId,
+                    EntityType = entityType,
+                    Purpose = purpose,
+                    Section = section,
+                    CustomerId = customerId,
+                    SiteId = siteId,
+                    CustomReportId = customReportId,
+                    FileName = file.FileName,
+                    FullPath = file.FullPath,
+                    ContentType = file.ContentType,
+                    Size = file.Size
+                });
+            }
         });
     }
 

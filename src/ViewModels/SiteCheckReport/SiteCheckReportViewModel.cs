@@ -1,6 +1,9 @@
+using Microsoft.Extensions.Logging;
 using OfficerReports.Models.SiteCheckReport;
 using OfficerReports.Resources.Strings;
 using OfficerReports.Services.SiteCheckReport;
+using OfficerReports.Services.Storage;
+using OfficerReports.Services.User;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 
@@ -10,6 +13,13 @@ namespace OfficerReports.ViewModels.SiteCheckReport
     {
         private readonly ISiteCheckReportService _siteCheckReportService;
         private string _details;
+
+        public SiteCheckReportViewModel(ISiteCheckReportService siteCheckReportService, IAzureStorageService azureStorageService,
+            IUserService userService, IFileStorageService fileStorageService, ILogger<ReportViewModelBase> logger)
+            : base(azureStorageService, userService, siteCheckReportService, fileStorageService, logger)
+        {
+            _siteCheckReportService = siteCheckReportService;
+        }
 
         public string Details
         {

@@ -33,14 +33,20 @@ namespace Realms
 
     public class RealmConfiguration
     {
+        private readonly string _path;
+
         public RealmConfiguration(string optionalPath = null)
         {
-            DatabasePath = string.IsNullOrEmpty(optionalPath)
-                ? Path.Combine(FileSystem.AppDataDirectory, "default.realm")
-                : Path.IsPathRooted(optionalPath) ? optionalPath : Path.Combine(FileSystem.AppDataDirectory, optionalPath);
+            _path = optionalPath;
         }
 
-        public string DatabasePath { get; }
+        /// <summary>
+        /// The file: with no path, the default file of the app's data folder.
+        /// </summary>
+        public string DatabasePath => string.IsNullOrEmpty(_path)
+            ? Path.Combine(FileSystem.AppDataDirectory, "default.realm")
+            : Path.IsPathRooted(_path) ? _path : Path.Combine(FileSystem.AppDataDirectory, _path);
+
         public bool ShouldDeleteIfMigrationNeeded { get; set; }
     }
 
@@ -51,9 +57,12 @@ namespace Realms
         private readonly List<RealmObject> _objects = new();
         private readonly object _sync = new();
 
-        private Realm(RealmConfiguration config)
+        private readonly string _path;
+
+        private Realm(RealmConfiguration config, string path)
         {
             Config = config;
+            _path = path;
             Load();
         }
 
@@ -62,12 +71,13 @@ namespace Realms
         public static Realm GetInstance(RealmConfiguration config = null)
         {
             config ??= new RealmConfiguration();
+            var path = config.DatabasePath;
             lock (Instances)
             {
-                if (!Instances.TryGetValue(config.DatabasePath, out var realm))
+                if (!Instances.TryGetValue(path, out var realm))
                 {
-                    realm = new Realm(config);
-                    Instances[config.DatabasePath] = realm;
+                    realm = new Realm(config, path);
+                    Instances[path] = realm;
                 }
                 return realm;
             }
@@ -174,15 +184,15 @@ namespace Realms
             var file = new JObject();
             foreach (var group in _objects.GroupBy(o => o.GetType()))
                 file[group.Key.AssemblyQualifiedName!] = JArray.FromObject(group.ToList(), JsonSerializer.Create(Settings));
-            Directory.CreateDirectory(Path.GetDirectoryName(Config.DatabasePath)!);
-            File.WriteAllText(Config.DatabasePath, file.ToString());
+            Directory.CreateDirectory(Path.GetDirectoryName(_path)!);
+            File.WriteAllText(_path, file.ToString());
         }
 
         private void Load()
         {
-            if (!File.Exists(Config.DatabasePath))
+            if (!File.Exists(_path))
                 return;
-            var file = JObject.Parse(File.ReadAllText(Config.DatabasePath));
+            var file = JObject.Parse(File.ReadAllText(_path));
             foreach (var property in file.Properties())
             {
                 var type = Type.GetType(property.Name);

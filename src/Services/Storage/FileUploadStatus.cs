@@ -1,0 +1,7 @@
+namespace OfficerReports.Services.Storage;
+
+public enum FileUploadStatus
+{
+    Success,
+    Failed
+}

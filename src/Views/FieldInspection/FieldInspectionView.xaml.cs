@@ -1,0 +1,11 @@
+using OfficerReports.Views.Base;
+
+namespace OfficerReports.Views.FieldInspection;
+
+public partial class FieldInspectionView : FormPageBase
+{
+    public FieldInspectionView()
+    {
+        InitializeComponent();
+    }
+}

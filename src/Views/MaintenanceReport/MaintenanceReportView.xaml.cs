@@ -1,0 +1,11 @@
+using OfficerReports.Views.Base;
+
+namespace OfficerReports.Views.MaintenanceReport;
+
+public partial class MaintenanceReportView : FormPageBase
+{
+    public MaintenanceReportView()
+    {
+        InitializeComponent();
+    }
+}
