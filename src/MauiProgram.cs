@@ -7,9 +7,13 @@ using OfficerReports.Services.Dialog;
 using OfficerReports.Services.LoneWorkerSafetyCheck;
 using OfficerReports.Services.Navigation;
 using OfficerReports.Services.Notifications;
+using OfficerReports.Services.PolicyManual;
+using OfficerReports.Services.PostOrder;
 using OfficerReports.Services.SiteService;
 using OfficerReports.Services.User;
 using OfficerReports.ViewModels;
+using OfficerReports.ViewModels.PolicyManual;
+using OfficerReports.ViewModels.PostOrder;
 using OfficerReports.ViewModels.Site;
 using OfficerReports.ViewModels.User;
 
@@ -41,6 +45,8 @@ public static class MauiProgram
         services.AddSingleton<ISiteService, SiteService>();
         services.AddSingleton<ILoneWorkerSafetyCheckNotificationService, LoneWorkerSafetyCheckNotificationService>();
         services.AddSingleton<IOneSignalNotificationService, OneSignalNotificationService>();
+        services.AddSingleton<IPolicyManualService, PolicyManualService>();
+        services.AddSingleton<IPostOrderService, PostOrderService>();
     }
 
     private static void RegisterViewModels(IServiceCollection services)
@@ -50,5 +56,8 @@ public static class MauiProgram
         services.AddTransient<MenuViewModel>();
         services.AddTransient<SiteListViewModel>();
         services.AddTransient<SiteMenuViewModel>();
+        services.AddTransient<PolicyManualViewModel>();
+        services.AddTransient<PolicyManualDetailViewModel>();
+        services.AddTransient<PostOrderViewModel>();
     }
 }

@@ -222,3 +222,21 @@ public class HostPicker : IFilePicker, IMediaPicker
     public async Task<List<FileResult>> PickPhotosAsync(MediaPickerOptions options = null) => (await PickMultipleAsync()).ToList();
     public async Task<List<FileResult>> PickVideosAsync(MediaPickerOptions options = null) => (await PickMultipleAsync()).ToList();
 }
+
+/// <summary>
+/// The phone's launcher: it opens nothing and keeps the addresses the app asked it to open.
+/// </summary>
+public class HostLauncher : ILauncher
+{
+    public List<Uri> Opened { get; } = new();
+
+    public Task<bool> CanOpenAsync(Uri uri) => Task.FromResult(true);
+    public Task<bool> OpenAsync(Uri uri) => TryOpenAsync(uri);
+    public Task<bool> OpenAsync(OpenFileRequest request) => Task.FromResult(false);
+
+    public Task<bool> TryOpenAsync(Uri uri)
+    {
+        lock (Opened) Opened.Add(uri);
+        return Task.FromResult(true);
+    }
+}

@@ -39,6 +39,7 @@ public class PhoneHost
     public HostConnectivity Connectivity { get; } = new();
     public HostGeolocation Geolocation { get; } = new();
     public HostPicker Picker { get; } = new();
+    public HostLauncher Launcher { get; } = new();
 
     /// <summary>
     /// What the officer answers to the next confirmations (true: yes / OK).
@@ -74,6 +75,7 @@ public class PhoneHost
         SetImplementation(typeof(Microsoft.Maui.Devices.Sensors.Geolocation), "SetDefault", host.Geolocation);
         SetImplementation(typeof(FilePicker), "SetDefault", host.Picker);
         SetImplementation(typeof(MediaPicker), "SetDefault", host.Picker);
+        SetImplementation(typeof(Microsoft.Maui.ApplicationModel.Launcher), "SetDefault", host.Launcher);
 
         // A new process: the SDKs start fresh and Realm reads its file again.
         Realms.Realm.ResetInstances();

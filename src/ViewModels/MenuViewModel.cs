@@ -4,6 +4,7 @@ using OfficerReports.Services.Notifications;
 using OfficerReports.Services.User;
 using OfficerReports.ViewModels.Base;
 using OfficerReports.Views;
+using OfficerReports.Views.PolicyManual;
 using OfficerReports.Views.Site;
 
 namespace OfficerReports.ViewModels;
@@ -43,6 +44,9 @@ public partial class MenuViewModel : ViewModelBase
 
     [RelayCommand]
     private Task SelectWorkSite() => NavigationService.PushAsync(new SiteListView());
+
+    [RelayCommand]
+    private Task PolicyManual() => NavigationService.PushAsync(new PolicyManualView());
 
     [RelayCommand]
     private async Task SignOut()

@@ -5,6 +5,8 @@ using OfficerReports.Resources.Strings;
 using OfficerReports.Services.Notifications;
 using OfficerReports.Services.User;
 using OfficerReports.ViewModels.Base;
+using OfficerReports.Views.PolicyManual;
+using OfficerReports.Views.PostOrder;
 
 namespace OfficerReports.ViewModels;
 
@@ -152,6 +154,12 @@ public partial class SiteMenuViewModel : ViewModelBase
 
     [RelayCommand]
     private Task SwitchSite() => NavigationService.PopAsync();
+
+    [RelayCommand]
+    private Task PolicyManual() => NavigationService.PushAsync(new PolicyManualView());
+
+    [RelayCommand]
+    private Task PostOrder() => NavigationService.PushAsync(new PostOrderView());
 
     [RelayCommand]
     private async Task SignOut()

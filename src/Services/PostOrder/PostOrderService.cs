@@ -1,6 +1,5 @@
 using OfficerReports.Models.Base;
 using OfficerReports.Models.PostOrder;
-using OfficerReports.Models;
 using OfficerReports.Services.Base;
 using System.Threading.Tasks;
 using OfficerReports.ViewModels;
