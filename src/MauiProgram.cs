@@ -14,6 +14,8 @@ using OfficerReports.Services.Dialog;
 using OfficerReports.Services.LoneWorkerSafetyCheck;
 using OfficerReports.Services.Navigation;
 using OfficerReports.Services.Notifications;
+using OfficerReports.Services.PolicyManual;
+using OfficerReports.Services.PostOrder;
 using OfficerReports.Services.SiteService;
 using OfficerReports.Services.User;
 using OfficerReports.ViewModels;
@@ -21,6 +23,8 @@ using OfficerReports.ViewModels.DailyActivityReport;
 using OfficerReports.ViewModels.FieldInspection;
 using OfficerReports.ViewModels.MaintenanceReport;
 using OfficerReports.ViewModels.SiteCheckReport;
+using OfficerReports.ViewModels.PolicyManual;
+using OfficerReports.ViewModels.PostOrder;
 using OfficerReports.ViewModels.Site;
 using OfficerReports.ViewModels.User;
 
@@ -60,6 +64,8 @@ public static class MauiProgram
         services.AddSingleton<ISiteCheckReportService, SiteCheckReportService>();
         services.AddSingleton<IFieldInspectionService, FieldInspectionService>();
         services.AddSingleton<IMaintenanceReportService, MaintenanceReportService>();
+        services.AddSingleton<IPolicyManualService, PolicyManualService>();
+        services.AddSingleton<IPostOrderService, PostOrderService>();
     }
 
     private static void RegisterViewModels(IServiceCollection services)
@@ -73,5 +79,8 @@ public static class MauiProgram
         services.AddTransient<SiteCheckReportViewModel>();
         services.AddTransient<FieldInspectionViewModel>();
         services.AddTransient<MaintenanceReportViewModel>();
+        services.AddTransient<PolicyManualViewModel>();
+        services.AddTransient<PolicyManualDetailViewModel>();
+        services.AddTransient<PostOrderViewModel>();
     }
 }

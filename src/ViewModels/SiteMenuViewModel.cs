@@ -9,6 +9,8 @@ using OfficerReports.Views.DailyActivityReport;
 using OfficerReports.Views.FieldInspection;
 using OfficerReports.Views.MaintenanceReport;
 using OfficerReports.Views.SiteCheckReport;
+using OfficerReports.Views.PolicyManual;
+using OfficerReports.Views.PostOrder;
 
 namespace OfficerReports.ViewModels;
 
@@ -168,6 +170,12 @@ public partial class SiteMenuViewModel : ViewModelBase
 
     [RelayCommand]
     private Task SwitchSite() => NavigationService.PopAsync();
+
+    [RelayCommand]
+    private Task PolicyManual() => NavigationService.PushAsync(new PolicyManualView());
+
+    [RelayCommand]
+    private Task PostOrder() => NavigationService.PushAsync(new PostOrderView());
 
     [RelayCommand]
     private async Task SignOut()

@@ -28,6 +28,7 @@ public static class StubServer
         SiteEndpoints.Map(app, store);
         ReportEndpoints.Map(app, store);
         StorageEndpoints.Map(app, store);
+        PolicyManualEndpoints.Map(app, store);
         return app;
     }
 }
