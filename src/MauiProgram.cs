@@ -8,9 +8,12 @@ using OfficerReports.Services.LoneWorkerSafetyCheck;
 using OfficerReports.Services.Navigation;
 using OfficerReports.Services.Notifications;
 using OfficerReports.Services.SiteService;
+using OfficerReports.Services.TourTracker;
 using OfficerReports.Services.User;
 using OfficerReports.ViewModels;
 using OfficerReports.ViewModels.Site;
+using OfficerReports.ViewModels.TagManager;
+using OfficerReports.ViewModels.TourTracker;
 using OfficerReports.ViewModels.User;
 
 namespace OfficerReports;
@@ -41,6 +44,7 @@ public static class MauiProgram
         services.AddSingleton<ISiteService, SiteService>();
         services.AddSingleton<ILoneWorkerSafetyCheckNotificationService, LoneWorkerSafetyCheckNotificationService>();
         services.AddSingleton<IOneSignalNotificationService, OneSignalNotificationService>();
+        services.AddSingleton<ITourTrackerService, TourTrackerService>();
     }
 
     private static void RegisterViewModels(IServiceCollection services)
@@ -50,5 +54,10 @@ public static class MauiProgram
         services.AddTransient<MenuViewModel>();
         services.AddTransient<SiteListViewModel>();
         services.AddTransient<SiteMenuViewModel>();
+        services.AddTransient<SiteTourStopListViewModel>();
+        services.AddTransient<TagManagerViewModel>();
+        services.AddTransient<TagReaderViewModel>();
+        services.AddTransient<TagWriterViewModel>();
+        services.AddTransient<TourTrackerViewModel>();
     }
 }

@@ -78,6 +78,7 @@ public class PhoneHost
         // A new process: the SDKs start fresh and Realm reads its file again.
         Realms.Realm.ResetInstances();
         OneSignalSDK.DotNet.OneSignal.ResetForNewProcess();
+        Plugin.NFC.CrossNFC.ResetForNewProcess();
 
         host.MauiApp = MauiProgram.CreateMauiApp();
         host.App = (Application)host.MauiApp.Services.GetRequiredService<IApplication>();

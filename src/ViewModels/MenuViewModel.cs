@@ -5,6 +5,7 @@ using OfficerReports.Services.User;
 using OfficerReports.ViewModels.Base;
 using OfficerReports.Views;
 using OfficerReports.Views.Site;
+using OfficerReports.Views.TagManager;
 
 namespace OfficerReports.ViewModels;
 
@@ -43,6 +44,9 @@ public partial class MenuViewModel : ViewModelBase
 
     [RelayCommand]
     private Task SelectWorkSite() => NavigationService.PushAsync(new SiteListView());
+
+    [RelayCommand]
+    private Task OpenTagManager() => NavigationService.PushAsync(new TagManagerView());
 
     [RelayCommand]
     private async Task SignOut()

@@ -5,6 +5,7 @@ using OfficerReports.Resources.Strings;
 using OfficerReports.Services.Notifications;
 using OfficerReports.Services.User;
 using OfficerReports.ViewModels.Base;
+using OfficerReports.Views.TourTracker;
 
 namespace OfficerReports.ViewModels;
 
@@ -152,6 +153,9 @@ public partial class SiteMenuViewModel : ViewModelBase
 
     [RelayCommand]
     private Task SwitchSite() => NavigationService.PopAsync();
+
+    [RelayCommand]
+    private Task TourTracker() => NavigationService.PushAsync(new TourTrackerView());
 
     [RelayCommand]
     private async Task SignOut()

@@ -26,6 +26,7 @@ public static class StubServer
         var app = builder.Build();
         AccountEndpoints.Map(app, store);
         SiteEndpoints.Map(app, store);
+        TourTrackerEndpoints.Map(app, store);
         return app;
     }
 }

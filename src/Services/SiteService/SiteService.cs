@@ -42,4 +42,12 @@ public class SiteService : ApiBaseService, ISiteService
         }
         return response;
     }
+
+    public async Task<ApiResponse> GetSiteTourStops(int clientSiteId)
+    {
+        var url = AddParametersToUrl("TourTracker/ListSiteTourStop", new QueryString { Key = "clientSiteId", Value = clientSiteId.ToString() });
+        var response = await ApiClient.Get<ApiResponse>(url);
+        response.ProcessedData = response.GetApiDataList<ListSiteTourStop>();
+        return response;
+    }
 }

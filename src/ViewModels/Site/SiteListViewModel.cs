@@ -1,11 +1,13 @@
 using System.Collections.ObjectModel;
 using CommunityToolkit.Mvvm.Input;
 using OfficerReports.Models.Site;
+using OfficerReports.Models.TagManager;
 using OfficerReports.Resources.Strings;
 using OfficerReports.Services.SiteService;
 using OfficerReports.Services.User;
 using OfficerReports.ViewModels.Base;
 using OfficerReports.Views;
+using OfficerReports.Views.Site;
 
 namespace OfficerReports.ViewModels.Site;
 
@@ -48,6 +50,24 @@ public partial class SiteListViewModel : ViewModelBase
     [RelayCommand]
     private async Task SelectSite(ClientSite site)
     {
+        if (IsTagWriterFlow)
+        {
+            await CallApi(() => _siteService.GetSiteTourStops(site.ClientSiteId), response =>
+            {
+                var view = new SiteTourStopListView();
+                view.Model.Stops = ((List<ListSiteTourStop>)response.ProcessedData).Select(s => new StopTagInformation
+                {
+                    TourStopId = s.SiteTourStopId,
+                    TourStopName = s.TourStopName,
+                    MessageToOfficer = s.OfficerMessage,
+                    PlacementInstructions = s.PlacementInstructions,
+                    TourStopTypeId = s.TourStopTypeId
+                }).ToList();
+                NavigationService.PushAsync(view);
+            });
+            return;
+        }
+
         await CallApi(async () =>
         {
             var response = await _siteService.GetSiteConfigurations(site.ClientSiteId);
