@@ -17,6 +17,7 @@ using OfficerReports.Services.Notifications;
 using OfficerReports.Services.PolicyManual;
 using OfficerReports.Services.PostOrder;
 using OfficerReports.Services.SiteService;
+using OfficerReports.Services.TourTracker;
 using OfficerReports.Services.User;
 using OfficerReports.ViewModels;
 using OfficerReports.ViewModels.DailyActivityReport;
@@ -26,6 +27,8 @@ using OfficerReports.ViewModels.SiteCheckReport;
 using OfficerReports.ViewModels.PolicyManual;
 using OfficerReports.ViewModels.PostOrder;
 using OfficerReports.ViewModels.Site;
+using OfficerReports.ViewModels.TagManager;
+using OfficerReports.ViewModels.TourTracker;
 using OfficerReports.ViewModels.User;
 
 namespace OfficerReports;
@@ -66,6 +69,7 @@ public static class MauiProgram
         services.AddSingleton<IMaintenanceReportService, MaintenanceReportService>();
         services.AddSingleton<IPolicyManualService, PolicyManualService>();
         services.AddSingleton<IPostOrderService, PostOrderService>();
+        services.AddSingleton<ITourTrackerService, TourTrackerService>();
     }
 
     private static void RegisterViewModels(IServiceCollection services)
@@ -82,5 +86,10 @@ public static class MauiProgram
         services.AddTransient<PolicyManualViewModel>();
         services.AddTransient<PolicyManualDetailViewModel>();
         services.AddTransient<PostOrderViewModel>();
+        services.AddTransient<SiteTourStopListViewModel>();
+        services.AddTransient<TagManagerViewModel>();
+        services.AddTransient<TagReaderViewModel>();
+        services.AddTransient<TagWriterViewModel>();
+        services.AddTransient<TourTrackerViewModel>();
     }
 }

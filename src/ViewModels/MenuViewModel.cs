@@ -6,6 +6,7 @@ using OfficerReports.ViewModels.Base;
 using OfficerReports.Views;
 using OfficerReports.Views.PolicyManual;
 using OfficerReports.Views.Site;
+using OfficerReports.Views.TagManager;
 
 namespace OfficerReports.ViewModels;
 
@@ -47,6 +48,9 @@ public partial class MenuViewModel : ViewModelBase
 
     [RelayCommand]
     private Task PolicyManual() => NavigationService.PushAsync(new PolicyManualView());
+
+    [RelayCommand]
+    private Task OpenTagManager() => NavigationService.PushAsync(new TagManagerView());
 
     [RelayCommand]
     private async Task SignOut()

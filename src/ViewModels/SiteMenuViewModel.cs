@@ -11,6 +11,7 @@ using OfficerReports.Views.MaintenanceReport;
 using OfficerReports.Views.SiteCheckReport;
 using OfficerReports.Views.PolicyManual;
 using OfficerReports.Views.PostOrder;
+using OfficerReports.Views.TourTracker;
 
 namespace OfficerReports.ViewModels;
 
@@ -176,6 +177,9 @@ public partial class SiteMenuViewModel : ViewModelBase
 
     [RelayCommand]
     private Task PostOrder() => NavigationService.PushAsync(new PostOrderView());
+
+    [RelayCommand]
+    private Task TourTracker() => NavigationService.PushAsync(new TourTrackerView());
 
     [RelayCommand]
     private async Task SignOut()

@@ -29,6 +29,7 @@ public static class StubServer
         ReportEndpoints.Map(app, store);
         StorageEndpoints.Map(app, store);
         PolicyManualEndpoints.Map(app, store);
+        TourTrackerEndpoints.Map(app, store);
         return app;
     }
 }
