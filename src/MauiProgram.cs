@@ -10,6 +10,7 @@ using OfficerReports.Services.Notifications;
 using OfficerReports.Services.SiteService;
 using OfficerReports.Services.User;
 using OfficerReports.ViewModels;
+using OfficerReports.ViewModels.LoneWorkerSafetyCheck;
 using OfficerReports.ViewModels.Site;
 using OfficerReports.ViewModels.User;
 
@@ -41,6 +42,8 @@ public static class MauiProgram
         services.AddSingleton<ISiteService, SiteService>();
         services.AddSingleton<ILoneWorkerSafetyCheckNotificationService, LoneWorkerSafetyCheckNotificationService>();
         services.AddSingleton<IOneSignalNotificationService, OneSignalNotificationService>();
+        services.AddSingleton<ISignalRClient, SignalRClient>();
+        services.AddSingleton<ILoneWorkerSafetyCheckService, LoneWorkerSafetyCheckService>();
     }
 
     private static void RegisterViewModels(IServiceCollection services)
@@ -50,5 +53,6 @@ public static class MauiProgram
         services.AddTransient<MenuViewModel>();
         services.AddTransient<SiteListViewModel>();
         services.AddTransient<SiteMenuViewModel>();
+        services.AddTransient<LoneWorkerSafetyCheckViewModel>();
     }
 }

@@ -55,12 +55,13 @@ public partial class MenuViewModel : ViewModelBase
 
     /// <summary>
     /// Logs the sign-out on the server from the given site, stops the officer's notifications and
-    /// returns to the sign-in page.
+    /// safety check connection and returns to the sign-in page.
     /// </summary>
     internal static async Task SignOutUser(IUserService userService, IOneSignalNotificationService oneSignalNotificationService, int clientSiteId)
     {
         await userService.SignOut(clientSiteId);
         oneSignalNotificationService.Logout();
+        App.ServiceProvider.GetRequiredService<Services.LoneWorkerSafetyCheck.ILoneWorkerSafetyCheckNotificationService>().Destroy();
         LoggedInUser = null;
         App.ServiceProvider.GetRequiredService<Services.Navigation.INavigationService>().SetRootPage(new LoginView());
     }

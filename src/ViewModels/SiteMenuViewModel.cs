@@ -1,10 +1,13 @@
 using System.Collections.ObjectModel;
 using CommunityToolkit.Mvvm.Input;
+using OfficerReports.ApiClient;
 using OfficerReports.Models.Site;
 using OfficerReports.Resources.Strings;
+using OfficerReports.Services.LoneWorkerSafetyCheck;
 using OfficerReports.Services.Notifications;
 using OfficerReports.Services.User;
 using OfficerReports.ViewModels.Base;
+using OfficerReports.Views.LoneWorkerSafetyCheck;
 
 namespace OfficerReports.ViewModels;
 
@@ -14,6 +17,9 @@ public partial class SiteMenuViewModel : ViewModelBase
 
     private readonly IUserService _userService;
     private readonly IOneSignalNotificationService _oneSignalNotificationService;
+    private readonly ILoneWorkerSafetyCheckNotificationService _loneWorkerSafetyCheckNotificationService;
+    private readonly ISignalRClient _signalRClient;
+    private bool _isSiteOpened;
     private readonly Dictionary<string, bool> _visibility = new();
     private ObservableCollection<SiteMenuItem> _customReports = new();
 
@@ -21,10 +27,13 @@ public partial class SiteMenuViewModel : ViewModelBase
 
     #region Constructor
 
-    public SiteMenuViewModel(IUserService userService, IOneSignalNotificationService oneSignalNotificationService)
+    public SiteMenuViewModel(IUserService userService, IOneSignalNotificationService oneSignalNotificationService,
+        ILoneWorkerSafetyCheckNotificationService loneWorkerSafetyCheckNotificationService, ISignalRClient signalRClient)
     {
         _userService = userService;
         _oneSignalNotificationService = oneSignalNotificationService;
+        _loneWorkerSafetyCheckNotificationService = loneWorkerSafetyCheckNotificationService;
+        _signalRClient = signalRClient;
     }
 
     #endregion
@@ -95,6 +104,24 @@ public partial class SiteMenuViewModel : ViewModelBase
         base.OnAppearing();
         HeaderTitle = Site?.SiteName;
         ApplySiteConfiguration();
+        // The site is set once the page is made, so its settings are fetched when it first shows.
+        if (!_isSiteOpened && Site != null)
+        {
+            _isSiteOpened = true;
+            _ = InitLoneWorkerSafetyCheck(Site.ClientSiteId);
+        }
+    }
+
+    /// <summary>
+    /// Fetches the site's lone worker safety check settings; when enabled, the hub connection the
+    /// late alerts are sent over is opened.
+    /// </summary>
+    private async Task InitLoneWorkerSafetyCheck(int clientSiteId)
+    {
+        var settings = await _loneWorkerSafetyCheckNotificationService.LoneWorkerSafetyCheckSettings(clientSiteId);
+        if (settings.IsEnabled)
+            _signalRClient.Connect(null);
+        _loneWorkerSafetyCheckNotificationService.Init(_signalRClient, settings);
     }
 
     /// <summary>
@@ -176,7 +203,7 @@ public partial class SiteMenuViewModel : ViewModelBase
     private Task VisitorCheckOutLog() => Task.CompletedTask;
 
     [RelayCommand]
-    private Task LoneWorkerSafetyCheck() => Task.CompletedTask;
+    private Task LoneWorkerSafetyCheck() => NavigationService.PushAsync(new LoneWorkerSafetyCheckView());
 
     [RelayCommand]
     private Task Chat() => Task.CompletedTask;

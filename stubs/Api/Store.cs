@@ -67,12 +67,12 @@ public class Store
     /// </summary>
     public JsonObject UserOf(HttpRequest request)
     {
+        // A hub connection may pass its token as access_token in the query string instead.
         var header = request.Headers.Authorization.ToString();
-        if (!header.StartsWith("Bearer "))
-            return null;
+        var token = header.StartsWith("Bearer ") ? header["Bearer ".Length..] : request.Query["access_token"].ToString();
         lock (Sync)
         {
-            return _tokens.TryGetValue(header["Bearer ".Length..], out var userId)
+            return _tokens.TryGetValue(token, out var userId)
                 ? this["users"].FirstOrDefault(u => (int)u["userId"]! == userId)
                 : null;
         }

@@ -26,6 +26,8 @@ public static class StubServer
         var app = builder.Build();
         AccountEndpoints.Map(app, store);
         SiteEndpoints.Map(app, store);
+        WatchdogEndpoints.Map(app, store);
+        app.MapHub<StubHub>("/hub");
         return app;
     }
 }

@@ -1,0 +1,36 @@
+using System.Text.Json.Nodes;
+using Microsoft.AspNetCore.SignalR;
+using OfficerReports.StubApi.Endpoints;
+
+namespace OfficerReports.StubApi;
+
+/// <summary>
+/// The back end's SignalR hub at /hub. A connection is signed in with the token the app passes
+/// (access_token); one with no known token is closed.
+/// </summary>
+public class StubHub : Hub
+{
+    private readonly Store _store;
+
+    public StubHub(Store store)
+    {
+        _store = store;
+    }
+
+    private JsonObject SignedInUser => (JsonObject)Context.Items["user"];
+
+    public override Task OnConnectedAsync()
+    {
+        var user = _store.UserOf(Context.GetHttpContext()!.Request);
+        if (user == null)
+            Context.Abort();
+        else
+            Context.Items["user"] = user;
+        return base.OnConnectedAsync();
+    }
+
+    /// <summary>
+    /// A late lone worker safety check alert, sent by the app after the HTTP one.
+    /// </summary>
+    public void SendLateWatchdog(JsonObject alert) => WatchdogEndpoints.RecordLateAlert(_store, SignedInUser, alert, "hub");
+}
