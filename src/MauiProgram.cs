@@ -26,6 +26,7 @@ using OfficerReports.ViewModels.MaintenanceReport;
 using OfficerReports.ViewModels.SiteCheckReport;
 using OfficerReports.ViewModels.PolicyManual;
 using OfficerReports.ViewModels.PostOrder;
+using OfficerReports.ViewModels.LoneWorkerSafetyCheck;
 using OfficerReports.ViewModels.Site;
 using OfficerReports.ViewModels.TagManager;
 using OfficerReports.ViewModels.TourTracker;
@@ -70,6 +71,8 @@ public static class MauiProgram
         services.AddSingleton<IPolicyManualService, PolicyManualService>();
         services.AddSingleton<IPostOrderService, PostOrderService>();
         services.AddSingleton<ITourTrackerService, TourTrackerService>();
+        services.AddSingleton<ISignalRClient, SignalRClient>();
+        services.AddSingleton<ILoneWorkerSafetyCheckService, LoneWorkerSafetyCheckService>();
     }
 
     private static void RegisterViewModels(IServiceCollection services)
@@ -91,5 +94,6 @@ public static class MauiProgram
         services.AddTransient<TagReaderViewModel>();
         services.AddTransient<TagWriterViewModel>();
         services.AddTransient<TourTrackerViewModel>();
+        services.AddTransient<LoneWorkerSafetyCheckViewModel>();
     }
 }

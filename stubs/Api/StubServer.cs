@@ -30,6 +30,8 @@ public static class StubServer
         StorageEndpoints.Map(app, store);
         PolicyManualEndpoints.Map(app, store);
         TourTrackerEndpoints.Map(app, store);
+        WatchdogEndpoints.Map(app, store);
+        app.MapHub<StubHub>("/hub");
         return app;
     }
 }
