@@ -96,6 +96,29 @@ public class LoneWorkerSafetyCheckTests
     }
 
     [Fact]
+    public async Task ALateAlertTheHubMissedIsKeptAndSentOnceBackOnline()
+    {
+        await using var app = await AppDriver.Start();
+        await SiteTests.OpenSite(app);
+        var signalR = app.Phone.Services.GetRequiredService<ISignalRClient>();
+        await AppDriver.Until(() => signalR.IsConnected, "the hub connection");
+        signalR.Disconnect();
+
+        var (logId, _, _) = Push(app, 1);
+        var realm = Helpers.RealmService.GetRealm();
+        await AppDriver.Until(() => realm.All<WatchdogDto>().Any(), "the late alert kept in Realm");
+        Assert.Equal(logId, realm.All<WatchdogDto>().Single().WatchdogLogId);
+        Assert.Equal("http", (string)Assert.Single(app.Records("watchdogLateAlerts"))["via"]);
+
+        signalR.Connect(null);
+        app.Phone.Connectivity.Online = false;
+        app.Phone.Connectivity.Online = true;
+
+        await AppDriver.Until(() => app.Records("watchdogLateAlerts").Any(a => (string)a["via"] == "hub"), "the late alert over the hub");
+        await AppDriver.Until(() => !realm.All<WatchdogDto>().Any(), "the sent alert to leave Realm");
+    }
+
+    [Fact]
     public async Task TheSameNotificationTwiceShowsOnePopup()
     {
         await using var app = await AppDriver.Start();

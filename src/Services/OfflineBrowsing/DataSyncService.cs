@@ -1,8 +1,10 @@
 using Microsoft.Extensions.Logging;
+using OfficerReports.ApiClient;
 using OfficerReports.Helpers;
 using OfficerReports.Models;
 using OfficerReports.Models.Base;
 using OfficerReports.Models.DataReports;
+using OfficerReports.Models.LoneWorkerSafetyCheck;
 using OfficerReports.Resources.Strings;
 using OfficerReports.Services.Base;
 using OfficerReports.Services.Dialog;
@@ -23,12 +25,14 @@ public class DataSyncService : ApiBaseService, IDataSyncService
     private readonly IAzureStorageService _azureStorageService;
     private readonly IFileStorageService _fileStorageService;
     private readonly IDialogService _dialogService;
+    private readonly ISignalRClient _signalRClient;
     private readonly ILogger<DataSyncService> _logger;
     private int _isSyncing;
 
     public DataSyncService(IAzureStorageService azureStorageService, IFileStorageService fileStorageService,
-        IDialogService dialogService, ILogger<DataSyncService> logger)
+        IDialogService dialogService, ISignalRClient signalRClient, ILogger<DataSyncService> logger)
     {
+        _signalRClient = signalRClient;
         _azureStorageService = azureStorageService;
         _fileStorageService = fileStorageService;
         _dialogService = dialogService;
@@ -55,7 +59,8 @@ public class DataSyncService : ApiBaseService, IDataSyncService
             var realm = RealmService.GetRealm();
             var requests = CachedRequestTypes.SelectMany(type => CachedRequests(realm, type)).ToList();
             var files = realm.All<FileInfoDto>().ToList();
-            if (requests.Count == 0 && files.Count == 0)
+            var lateAlerts = realm.All<WatchdogDto>().ToList();
+            if (requests.Count == 0 && files.Count == 0 && lateAlerts.Count == 0)
                 return;
 
             _dialogService.ShowOrUpdateTopNotificationBanner(AppResource.Notification_Banner_Sync_Service_Busy, TopNotificationBannerType.InProgress);
@@ -63,6 +68,8 @@ public class DataSyncService : ApiBaseService, IDataSyncService
             foreach (var request in requests)
                 failed |= !await SendRequest(realm, request);
             failed |= !await UploadFiles(realm);
+            if (lateAlerts.Count > 0)
+                failed |= !await SendLateAlerts(realm, lateAlerts);
 
             if (failed)
                 _dialogService.ShowOrUpdateTopNotificationBanner(AppResource.Notification_Banner_Sync_Service_Error, TopNotificationBannerType.Error);
@@ -107,6 +114,25 @@ public class DataSyncService : ApiBaseService, IDataSyncService
                 file.EntityId = reportId;
         });
         return true;
+    }
+
+    /// <summary>
+    /// Sends the late safety check alerts the hub could not take before, once it is connected.
+    /// </summary>
+    private async Task<bool> SendLateAlerts(Realm realm, List<WatchdogDto> lateAlerts)
+    {
+        if (!await SignalRUtility.IsSignalRConnectionSuccessful(_signalRClient, _logger))
+            return false;
+
+        var sent = true;
+        foreach (var alert in lateAlerts)
+        {
+            if (await _signalRClient.SendMessage("SendLateWatchdog", alert.ToApiRequest()))
+                realm.Write(() => realm.Remove(alert));
+            else
+                sent = false;
+        }
+        return sent;
     }
 
     /// <summary>
