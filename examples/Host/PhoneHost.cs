@@ -79,6 +79,7 @@ public class PhoneHost
 
         // A new process: the SDKs start fresh and Realm reads its file again.
         Realms.Realm.ResetInstances();
+        CommunityToolkit.Mvvm.Messaging.WeakReferenceMessenger.Default.Reset();
         OneSignalSDK.DotNet.OneSignal.ResetForNewProcess();
         Plugin.NFC.CrossNFC.ResetForNewProcess();
 

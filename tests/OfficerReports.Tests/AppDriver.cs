@@ -68,7 +68,7 @@ public sealed class AppDriver : IAsyncDisposable
     {
         Assert.True(command.CanExecute(parameter), "the command cannot run");
         if (command is CommunityToolkit.Mvvm.Input.IAsyncRelayCommand asyncCommand)
-            await asyncCommand.ExecuteAsync(parameter);
+            await asyncCommand.ExecuteAsync(parameter).WaitAsync(TimeSpan.FromSeconds(30));
         else
             command.Execute(parameter);
         await Idle();
