@@ -18,6 +18,8 @@ using OfficerReports.Services.PolicyManual;
 using OfficerReports.Services.PostOrder;
 using OfficerReports.Services.SiteService;
 using OfficerReports.Services.TourTracker;
+using OfficerReports.Services.TruckCheckInOut;
+using OfficerReports.Services.VisitorCheckInOut;
 using OfficerReports.Services.User;
 using OfficerReports.ViewModels;
 using OfficerReports.ViewModels.DailyActivityReport;
@@ -30,6 +32,8 @@ using OfficerReports.ViewModels.LoneWorkerSafetyCheck;
 using OfficerReports.ViewModels.Site;
 using OfficerReports.ViewModels.TagManager;
 using OfficerReports.ViewModels.TourTracker;
+using OfficerReports.ViewModels.TruckCheckInOut;
+using OfficerReports.ViewModels.VisitorCheckInOut;
 using OfficerReports.ViewModels.User;
 
 namespace OfficerReports;
@@ -73,6 +77,8 @@ public static class MauiProgram
         services.AddSingleton<ITourTrackerService, TourTrackerService>();
         services.AddSingleton<ISignalRClient, SignalRClient>();
         services.AddSingleton<ILoneWorkerSafetyCheckService, LoneWorkerSafetyCheckService>();
+        services.AddSingleton<ITruckCheckInOutService, TruckCheckInOutService>();
+        services.AddSingleton<IVisitorCheckInOutService, VisitorCheckInOutService>();
     }
 
     private static void RegisterViewModels(IServiceCollection services)
@@ -95,5 +101,10 @@ public static class MauiProgram
         services.AddTransient<TagWriterViewModel>();
         services.AddTransient<TourTrackerViewModel>();
         services.AddTransient<LoneWorkerSafetyCheckViewModel>();
+        services.AddTransient<TruckCheckInViewModel>();
+        services.AddTransient<TruckCheckOutViewModel>();
+        services.AddTransient<VisitorCheckInViewModel>();
+        services.AddTransient<VisitorCheckOutViewModel>();
+        services.AddTransient<VisitorCheckOutDetailViewModel>();
     }
 }

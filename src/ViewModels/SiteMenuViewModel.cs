@@ -15,6 +15,8 @@ using OfficerReports.Views.PolicyManual;
 using OfficerReports.Views.PostOrder;
 using OfficerReports.Views.TourTracker;
 using OfficerReports.Views.LoneWorkerSafetyCheck;
+using OfficerReports.Views.TruckCheckInOut;
+using OfficerReports.Views.VisitorCheckInOut;
 
 namespace OfficerReports.ViewModels;
 
@@ -209,6 +211,12 @@ public partial class SiteMenuViewModel : ViewModelBase
     private Task TourTracker() => NavigationService.PushAsync(new TourTrackerView());
 
     [RelayCommand]
+    private Task TruckCheckIn() => NavigationService.PushAsync(new TruckCheckInView());
+
+    [RelayCommand]
+    private Task TruckCheckOut() => NavigationService.PushAsync(new TruckCheckOutView());
+
+    [RelayCommand]
     private async Task SignOut()
     {
         if (!await DialogService.Confirm(AppResource.Logout_Confirmation))
@@ -225,10 +233,10 @@ public partial class SiteMenuViewModel : ViewModelBase
     private Task VacationReview() => Task.CompletedTask;
 
     [RelayCommand]
-    private Task VisitorCheckIn() => Task.CompletedTask;
+    private Task VisitorCheckIn() => NavigationService.PushAsync(new VisitorCheckInView());
 
     [RelayCommand]
-    private Task VisitorCheckOutLog() => Task.CompletedTask;
+    private Task VisitorCheckOutLog() => NavigationService.PushAsync(new VisitorCheckOutView());
 
     [RelayCommand]
     private Task LoneWorkerSafetyCheck() => NavigationService.PushAsync(new LoneWorkerSafetyCheckView());

@@ -1,0 +1,8 @@
+using OfficerReports.Models.Base;
+
+namespace OfficerReports.Models.TruckCheckInOut;
+
+public class TruckCheckOutRequest : ApiRequest
+{
+    public int ReportId { get; set; }
+}

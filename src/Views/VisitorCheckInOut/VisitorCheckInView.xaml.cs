@@ -1,0 +1,11 @@
+using OfficerReports.Views.Base;
+
+namespace OfficerReports.Views.VisitorCheckInOut;
+
+public partial class VisitorCheckInView : FormPageBase
+{
+    public VisitorCheckInView()
+    {
+        InitializeComponent();
+    }
+}
