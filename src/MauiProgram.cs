@@ -8,6 +8,7 @@ using OfficerReports.Services.FieldInspection;
 using OfficerReports.Services.LocationService;
 using OfficerReports.Services.MaintenanceReport;
 using OfficerReports.Services.OfflineBrowsing;
+using OfficerReports.Services.ParkingViolation;
 using OfficerReports.Services.SiteCheckReport;
 using OfficerReports.Services.Storage;
 using OfficerReports.Services.Dialog;
@@ -23,6 +24,7 @@ using OfficerReports.ViewModels;
 using OfficerReports.ViewModels.DailyActivityReport;
 using OfficerReports.ViewModels.FieldInspection;
 using OfficerReports.ViewModels.MaintenanceReport;
+using OfficerReports.ViewModels.ParkingViolation;
 using OfficerReports.ViewModels.SiteCheckReport;
 using OfficerReports.ViewModels.PolicyManual;
 using OfficerReports.ViewModels.PostOrder;
@@ -73,6 +75,7 @@ public static class MauiProgram
         services.AddSingleton<ITourTrackerService, TourTrackerService>();
         services.AddSingleton<ISignalRClient, SignalRClient>();
         services.AddSingleton<ILoneWorkerSafetyCheckService, LoneWorkerSafetyCheckService>();
+        services.AddSingleton<IParkingViolationService, ParkingViolationService>();
     }
 
     private static void RegisterViewModels(IServiceCollection services)
@@ -95,5 +98,9 @@ public static class MauiProgram
         services.AddTransient<TagWriterViewModel>();
         services.AddTransient<TourTrackerViewModel>();
         services.AddTransient<LoneWorkerSafetyCheckViewModel>();
+        services.AddTransient<ParkingViolationReportViewModel>();
+        services.AddTransient<ParkingViolationSearchViewModel>();
+        services.AddTransient<ParkingViolationSearchResultViewModel>();
+        services.AddTransient<ParkingViolationDetailsViewModel>();
     }
 }

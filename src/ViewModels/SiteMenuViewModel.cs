@@ -15,6 +15,7 @@ using OfficerReports.Views.PolicyManual;
 using OfficerReports.Views.PostOrder;
 using OfficerReports.Views.TourTracker;
 using OfficerReports.Views.LoneWorkerSafetyCheck;
+using OfficerReports.Views.ParkingViolation;
 
 namespace OfficerReports.ViewModels;
 
@@ -207,6 +208,12 @@ public partial class SiteMenuViewModel : ViewModelBase
 
     [RelayCommand]
     private Task TourTracker() => NavigationService.PushAsync(new TourTrackerView());
+
+    [RelayCommand]
+    private Task ParkingViolationReport() => NavigationService.PushAsync(new ParkingViolationReportView());
+
+    [RelayCommand]
+    private Task ParkingViolationSearch() => NavigationService.PushAsync(new ParkingViolationSearchView());
 
     [RelayCommand]
     private async Task SignOut()

@@ -1,6 +1,7 @@
 using OfficerReports.Models.Base;
 using OfficerReports.Models.DailyActivityReport;
 using OfficerReports.Models.MaintenanceReport;
+using OfficerReports.Models.ParkingViolation;
 using OfficerReports.Models.Scheduler;
 
 namespace OfficerReports.Models.Site;
@@ -13,4 +14,5 @@ public class MasterData : ApiData
     public ObservationType ObservationData { get; set; }
     public List<Officer> Officers { get; set; }
     public MaintenanceType MaintenanceType { get; set; }
+    public ParkingViolationType ParkingViolationType { get; set; }
 }
