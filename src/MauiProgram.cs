@@ -8,6 +8,7 @@ using OfficerReports.Services.FieldInspection;
 using OfficerReports.Services.LocationService;
 using OfficerReports.Services.MaintenanceReport;
 using OfficerReports.Services.OfflineBrowsing;
+using OfficerReports.Services.ParkingViolation;
 using OfficerReports.Services.SiteCheckReport;
 using OfficerReports.Services.Storage;
 using OfficerReports.Services.Dialog;
@@ -25,6 +26,7 @@ using OfficerReports.ViewModels;
 using OfficerReports.ViewModels.DailyActivityReport;
 using OfficerReports.ViewModels.FieldInspection;
 using OfficerReports.ViewModels.MaintenanceReport;
+using OfficerReports.ViewModels.ParkingViolation;
 using OfficerReports.ViewModels.SiteCheckReport;
 using OfficerReports.ViewModels.PolicyManual;
 using OfficerReports.ViewModels.PostOrder;
@@ -79,6 +81,7 @@ public static class MauiProgram
         services.AddSingleton<ILoneWorkerSafetyCheckService, LoneWorkerSafetyCheckService>();
         services.AddSingleton<ITruckCheckInOutService, TruckCheckInOutService>();
         services.AddSingleton<IVisitorCheckInOutService, VisitorCheckInOutService>();
+        services.AddSingleton<IParkingViolationService, ParkingViolationService>();
     }
 
     private static void RegisterViewModels(IServiceCollection services)
@@ -106,5 +109,9 @@ public static class MauiProgram
         services.AddTransient<VisitorCheckInViewModel>();
         services.AddTransient<VisitorCheckOutViewModel>();
         services.AddTransient<VisitorCheckOutDetailViewModel>();
+        services.AddTransient<ParkingViolationReportViewModel>();
+        services.AddTransient<ParkingViolationSearchViewModel>();
+        services.AddTransient<ParkingViolationSearchResultViewModel>();
+        services.AddTransient<ParkingViolationDetailsViewModel>();
     }
 }

@@ -17,6 +17,7 @@ using OfficerReports.Views.TourTracker;
 using OfficerReports.Views.LoneWorkerSafetyCheck;
 using OfficerReports.Views.TruckCheckInOut;
 using OfficerReports.Views.VisitorCheckInOut;
+using OfficerReports.Views.ParkingViolation;
 
 namespace OfficerReports.ViewModels;
 
@@ -215,6 +216,12 @@ public partial class SiteMenuViewModel : ViewModelBase
 
     [RelayCommand]
     private Task TruckCheckOut() => NavigationService.PushAsync(new TruckCheckOutView());
+
+    [RelayCommand]
+    private Task ParkingViolationReport() => NavigationService.PushAsync(new ParkingViolationReportView());
+
+    [RelayCommand]
+    private Task ParkingViolationSearch() => NavigationService.PushAsync(new ParkingViolationSearchView());
 
     [RelayCommand]
     private async Task SignOut()

@@ -32,6 +32,7 @@ public static class StubServer
         TourTrackerEndpoints.Map(app, store);
         WatchdogEndpoints.Map(app, store);
         CheckInOutEndpoints.Map(app, store);
+        ParkingViolationEndpoints.Map(app, store);
         app.MapHub<StubHub>("/hub");
         return app;
     }
