@@ -14,6 +14,7 @@ using OfficerReports.Services.Dialog;
 using OfficerReports.Services.LoneWorkerSafetyCheck;
 using OfficerReports.Services.Navigation;
 using OfficerReports.Services.Notifications;
+using OfficerReports.Services.PassOnLog;
 using OfficerReports.Services.PolicyManual;
 using OfficerReports.Services.PostOrder;
 using OfficerReports.Services.SiteService;
@@ -27,6 +28,7 @@ using OfficerReports.ViewModels.SiteCheckReport;
 using OfficerReports.ViewModels.PolicyManual;
 using OfficerReports.ViewModels.PostOrder;
 using OfficerReports.ViewModels.LoneWorkerSafetyCheck;
+using OfficerReports.ViewModels.PassOnLog;
 using OfficerReports.ViewModels.Site;
 using OfficerReports.ViewModels.TagManager;
 using OfficerReports.ViewModels.TourTracker;
@@ -73,6 +75,7 @@ public static class MauiProgram
         services.AddSingleton<ITourTrackerService, TourTrackerService>();
         services.AddSingleton<ISignalRClient, SignalRClient>();
         services.AddSingleton<ILoneWorkerSafetyCheckService, LoneWorkerSafetyCheckService>();
+        services.AddSingleton<IPassOnLogService, PassOnLogService>();
     }
 
     private static void RegisterViewModels(IServiceCollection services)
@@ -95,5 +98,8 @@ public static class MauiProgram
         services.AddTransient<TagWriterViewModel>();
         services.AddTransient<TourTrackerViewModel>();
         services.AddTransient<LoneWorkerSafetyCheckViewModel>();
+        services.AddTransient<PassOnLogReportViewModel>();
+        services.AddTransient<PassOnLogReadViewModel>();
+        services.AddTransient<PassOnLogDetailViewModel>();
     }
 }

@@ -81,6 +81,7 @@ public class PhoneHost
         Realms.Realm.ResetInstances();
         OneSignalSDK.DotNet.OneSignal.ResetForNewProcess();
         Plugin.NFC.CrossNFC.ResetForNewProcess();
+        CommunityToolkit.Mvvm.Messaging.WeakReferenceMessenger.Default.Reset();
 
         host.MauiApp = MauiProgram.CreateMauiApp();
         host.App = (Application)host.MauiApp.Services.GetRequiredService<IApplication>();

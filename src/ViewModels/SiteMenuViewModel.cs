@@ -15,6 +15,7 @@ using OfficerReports.Views.PolicyManual;
 using OfficerReports.Views.PostOrder;
 using OfficerReports.Views.TourTracker;
 using OfficerReports.Views.LoneWorkerSafetyCheck;
+using OfficerReports.Views.PassOnLog;
 
 namespace OfficerReports.ViewModels;
 
@@ -207,6 +208,12 @@ public partial class SiteMenuViewModel : ViewModelBase
 
     [RelayCommand]
     private Task TourTracker() => NavigationService.PushAsync(new TourTrackerView());
+
+    [RelayCommand]
+    private Task PassOnLogWrite() => NavigationService.PushAsync(new PassOnLogReportView());
+
+    [RelayCommand]
+    private Task PassOnLogRead() => NavigationService.PushAsync(new PassOnLogReadView());
 
     [RelayCommand]
     private async Task SignOut()

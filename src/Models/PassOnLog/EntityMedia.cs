@@ -1,0 +1,8 @@
+namespace OfficerReports.Models.PassOnLog;
+
+/// <summary>
+/// A file other than a picture uploaded with a pass-on log.
+/// </summary>
+public class EntityMedia : EntityFile
+{
+}
