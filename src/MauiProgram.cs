@@ -15,6 +15,7 @@ using OfficerReports.Services.Dialog;
 using OfficerReports.Services.LoneWorkerSafetyCheck;
 using OfficerReports.Services.Navigation;
 using OfficerReports.Services.Notifications;
+using OfficerReports.Services.PassOnLog;
 using OfficerReports.Services.PolicyManual;
 using OfficerReports.Services.PostOrder;
 using OfficerReports.Services.SiteService;
@@ -31,6 +32,7 @@ using OfficerReports.ViewModels.SiteCheckReport;
 using OfficerReports.ViewModels.PolicyManual;
 using OfficerReports.ViewModels.PostOrder;
 using OfficerReports.ViewModels.LoneWorkerSafetyCheck;
+using OfficerReports.ViewModels.PassOnLog;
 using OfficerReports.ViewModels.Site;
 using OfficerReports.ViewModels.TagManager;
 using OfficerReports.ViewModels.TourTracker;
@@ -82,6 +84,7 @@ public static class MauiProgram
         services.AddSingleton<ITruckCheckInOutService, TruckCheckInOutService>();
         services.AddSingleton<IVisitorCheckInOutService, VisitorCheckInOutService>();
         services.AddSingleton<IParkingViolationService, ParkingViolationService>();
+        services.AddSingleton<IPassOnLogService, PassOnLogService>();
     }
 
     private static void RegisterViewModels(IServiceCollection services)
@@ -113,5 +116,8 @@ public static class MauiProgram
         services.AddTransient<ParkingViolationSearchViewModel>();
         services.AddTransient<ParkingViolationSearchResultViewModel>();
         services.AddTransient<ParkingViolationDetailsViewModel>();
+        services.AddTransient<PassOnLogReportViewModel>();
+        services.AddTransient<PassOnLogReadViewModel>();
+        services.AddTransient<PassOnLogDetailViewModel>();
     }
 }

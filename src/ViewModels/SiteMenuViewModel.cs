@@ -18,6 +18,7 @@ using OfficerReports.Views.LoneWorkerSafetyCheck;
 using OfficerReports.Views.TruckCheckInOut;
 using OfficerReports.Views.VisitorCheckInOut;
 using OfficerReports.Views.ParkingViolation;
+using OfficerReports.Views.PassOnLog;
 
 namespace OfficerReports.ViewModels;
 
@@ -222,6 +223,12 @@ public partial class SiteMenuViewModel : ViewModelBase
 
     [RelayCommand]
     private Task ParkingViolationSearch() => NavigationService.PushAsync(new ParkingViolationSearchView());
+
+    [RelayCommand]
+    private Task PassOnLogWrite() => NavigationService.PushAsync(new PassOnLogReportView());
+
+    [RelayCommand]
+    private Task PassOnLogRead() => NavigationService.PushAsync(new PassOnLogReadView());
 
     [RelayCommand]
     private async Task SignOut()

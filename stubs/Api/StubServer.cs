@@ -33,6 +33,7 @@ public static class StubServer
         WatchdogEndpoints.Map(app, store);
         CheckInOutEndpoints.Map(app, store);
         ParkingViolationEndpoints.Map(app, store);
+        PassOnLogEndpoints.Map(app, store);
         app.MapHub<StubHub>("/hub");
         return app;
     }
