@@ -19,6 +19,7 @@ using OfficerReports.Services.PostOrder;
 using OfficerReports.Services.SiteService;
 using OfficerReports.Services.TourTracker;
 using OfficerReports.Services.User;
+using OfficerReports.Services.Vacation;
 using OfficerReports.ViewModels;
 using OfficerReports.ViewModels.DailyActivityReport;
 using OfficerReports.ViewModels.FieldInspection;
@@ -31,6 +32,7 @@ using OfficerReports.ViewModels.Site;
 using OfficerReports.ViewModels.TagManager;
 using OfficerReports.ViewModels.TourTracker;
 using OfficerReports.ViewModels.User;
+using OfficerReports.ViewModels.Vacation;
 
 namespace OfficerReports;
 
@@ -73,6 +75,7 @@ public static class MauiProgram
         services.AddSingleton<ITourTrackerService, TourTrackerService>();
         services.AddSingleton<ISignalRClient, SignalRClient>();
         services.AddSingleton<ILoneWorkerSafetyCheckService, LoneWorkerSafetyCheckService>();
+        services.AddSingleton<IVacationService, VacationService>();
     }
 
     private static void RegisterViewModels(IServiceCollection services)
@@ -95,5 +98,7 @@ public static class MauiProgram
         services.AddTransient<TagWriterViewModel>();
         services.AddTransient<TourTrackerViewModel>();
         services.AddTransient<LoneWorkerSafetyCheckViewModel>();
+        services.AddTransient<VacationRequestViewModel>();
+        services.AddTransient<VacationReviewViewModel>();
     }
 }

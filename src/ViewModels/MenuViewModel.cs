@@ -7,6 +7,7 @@ using OfficerReports.Views;
 using OfficerReports.Views.PolicyManual;
 using OfficerReports.Views.Site;
 using OfficerReports.Views.TagManager;
+using OfficerReports.Views.Vacation;
 
 namespace OfficerReports.ViewModels;
 
@@ -48,6 +49,12 @@ public partial class MenuViewModel : ViewModelBase
 
     [RelayCommand]
     private Task PolicyManual() => NavigationService.PushAsync(new PolicyManualView());
+
+    [RelayCommand]
+    private Task VacationRequest() => NavigationService.PushAsync(new VacationRequestView());
+
+    [RelayCommand]
+    private Task VacationReview() => NavigationService.PushAsync(new VacationReviewView());
 
     [RelayCommand]
     private Task OpenTagManager() => NavigationService.PushAsync(new TagManagerView());

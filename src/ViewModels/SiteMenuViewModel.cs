@@ -15,6 +15,7 @@ using OfficerReports.Views.PolicyManual;
 using OfficerReports.Views.PostOrder;
 using OfficerReports.Views.TourTracker;
 using OfficerReports.Views.LoneWorkerSafetyCheck;
+using OfficerReports.Views.Vacation;
 
 namespace OfficerReports.ViewModels;
 
@@ -222,7 +223,10 @@ public partial class SiteMenuViewModel : ViewModelBase
     #region Commands of pages joined by later issues
 
     [RelayCommand]
-    private Task VacationReview() => Task.CompletedTask;
+    private Task VacationRequest() => NavigationService.PushAsync(new VacationRequestView());
+
+    [RelayCommand]
+    private Task VacationReview() => NavigationService.PushAsync(new VacationReviewView());
 
     [RelayCommand]
     private Task VisitorCheckIn() => Task.CompletedTask;
