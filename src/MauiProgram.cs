@@ -23,6 +23,7 @@ using OfficerReports.Services.TourTracker;
 using OfficerReports.Services.TruckCheckInOut;
 using OfficerReports.Services.VisitorCheckInOut;
 using OfficerReports.Services.User;
+using OfficerReports.Services.Vacation;
 using OfficerReports.ViewModels;
 using OfficerReports.ViewModels.DailyActivityReport;
 using OfficerReports.ViewModels.FieldInspection;
@@ -39,6 +40,7 @@ using OfficerReports.ViewModels.TourTracker;
 using OfficerReports.ViewModels.TruckCheckInOut;
 using OfficerReports.ViewModels.VisitorCheckInOut;
 using OfficerReports.ViewModels.User;
+using OfficerReports.ViewModels.Vacation;
 
 namespace OfficerReports;
 
@@ -85,6 +87,7 @@ public static class MauiProgram
         services.AddSingleton<IVisitorCheckInOutService, VisitorCheckInOutService>();
         services.AddSingleton<IParkingViolationService, ParkingViolationService>();
         services.AddSingleton<IPassOnLogService, PassOnLogService>();
+        services.AddSingleton<IVacationService, VacationService>();
     }
 
     private static void RegisterViewModels(IServiceCollection services)
@@ -119,5 +122,7 @@ public static class MauiProgram
         services.AddTransient<PassOnLogReportViewModel>();
         services.AddTransient<PassOnLogReadViewModel>();
         services.AddTransient<PassOnLogDetailViewModel>();
+        services.AddTransient<VacationRequestViewModel>();
+        services.AddTransient<VacationReviewViewModel>();
     }
 }

@@ -19,6 +19,7 @@ using OfficerReports.Views.TruckCheckInOut;
 using OfficerReports.Views.VisitorCheckInOut;
 using OfficerReports.Views.ParkingViolation;
 using OfficerReports.Views.PassOnLog;
+using OfficerReports.Views.Vacation;
 
 namespace OfficerReports.ViewModels;
 
@@ -244,7 +245,10 @@ public partial class SiteMenuViewModel : ViewModelBase
     #region Commands of pages joined by later issues
 
     [RelayCommand]
-    private Task VacationReview() => Task.CompletedTask;
+    private Task VacationRequest() => NavigationService.PushAsync(new VacationRequestView());
+
+    [RelayCommand]
+    private Task VacationReview() => NavigationService.PushAsync(new VacationReviewView());
 
     [RelayCommand]
     private Task VisitorCheckIn() => NavigationService.PushAsync(new VisitorCheckInView());

@@ -34,6 +34,7 @@ public static class StubServer
         CheckInOutEndpoints.Map(app, store);
         ParkingViolationEndpoints.Map(app, store);
         PassOnLogEndpoints.Map(app, store);
+        VacationEndpoints.Map(app, store);
         app.MapHub<StubHub>("/hub");
         return app;
     }
