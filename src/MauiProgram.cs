@@ -31,6 +31,11 @@ using OfficerReports.ViewModels.Site;
 using OfficerReports.ViewModels.TagManager;
 using OfficerReports.ViewModels.TourTracker;
 using OfficerReports.ViewModels.User;
+using OfficerReports.Services.Incident;
+using OfficerReports.Services.TemperatureLog;
+using OfficerReports.ViewModels.CustomReport;
+using OfficerReports.ViewModels.Incident;
+using OfficerReports.ViewModels.TemperatureLog;
 
 namespace OfficerReports;
 
@@ -73,6 +78,9 @@ public static class MauiProgram
         services.AddSingleton<ITourTrackerService, TourTrackerService>();
         services.AddSingleton<ISignalRClient, SignalRClient>();
         services.AddSingleton<ILoneWorkerSafetyCheckService, LoneWorkerSafetyCheckService>();
+        services.AddSingleton<IIncidentReportService, IncidentReportService>();
+        services.AddSingleton<ITemperatureLogService, TemperatureLogService>();
+        services.AddSingleton<ICustomReportService, CustomReportService>();
     }
 
     private static void RegisterViewModels(IServiceCollection services)
@@ -95,5 +103,9 @@ public static class MauiProgram
         services.AddTransient<TagWriterViewModel>();
         services.AddTransient<TourTrackerViewModel>();
         services.AddTransient<LoneWorkerSafetyCheckViewModel>();
+        services.AddTransient<IncidentReportViewModel>();
+        services.AddTransient<IncidentChecklistViewModel>();
+        services.AddTransient<TemperatureLogViewModel>();
+        services.AddTransient<CustomReportViewModel>();
     }
 }

@@ -20,5 +20,25 @@ namespace OfficerReports.Services
 			return await CacheData(request);
 				
 		}
+
+		public async Task<ApiResponse> GetCustomReports(int clientSiteId)
+		{
+			// Offline the list is left as it is.
+			if (!CanCallApi())
+				return new ApiResponse { Status = true, IgnoreResponse = true };
+
+			var url = AddParametersToUrl("CustomReportData/GetCustomReports", new QueryString { Key = "clientSiteId", Value = clientSiteId.ToString() });
+			var response = await ApiClient.Get<ApiResponse>(url);
+			response.ProcessedData = response.GetApiDataList<Models.Site.SiteMenuItem>();
+			return response;
+		}
+
+		public async Task<ApiResponse> GetCustomReportControls(int customReportId)
+		{
+			var url = AddParametersToUrl("CustomReportData/GetCustomReportControls", new QueryString { Key = "customReportId", Value = customReportId.ToString() });
+			var response = await ApiClient.Get<ApiResponse>(url);
+			response.ProcessedData = response.GetApiData<CustomReportControls>();
+			return response;
+		}
 	}
 }

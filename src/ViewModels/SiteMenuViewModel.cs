@@ -15,6 +15,10 @@ using OfficerReports.Views.PolicyManual;
 using OfficerReports.Views.PostOrder;
 using OfficerReports.Views.TourTracker;
 using OfficerReports.Views.LoneWorkerSafetyCheck;
+using OfficerReports.Interfaces;
+using OfficerReports.Views.CustomReport;
+using OfficerReports.Views.Incident;
+using OfficerReports.Views.TemperatureLog;
 
 namespace OfficerReports.ViewModels;
 
@@ -116,7 +120,19 @@ public partial class SiteMenuViewModel : ViewModelBase
         {
             _isSiteOpened = true;
             _ = InitLoneWorkerSafetyCheck(Site.ClientSiteId);
+            _ = LoadCustomReports(Site.ClientSiteId);
         }
+    }
+
+    /// <summary>
+    /// Lists the site's custom reports under the Reports option, which shows once there are any.
+    /// </summary>
+    private Task LoadCustomReports(int clientSiteId)
+    {
+        var customReportService = App.ServiceProvider.GetRequiredService<ICustomReportService>();
+        return CallApi(() => customReportService.GetCustomReports(clientSiteId),
+            response => CustomReports = new ObservableCollection<SiteMenuItem>((List<SiteMenuItem>)response.ProcessedData),
+            preventMultipleCall: false, showLoader: false);
     }
 
     /// <summary>
@@ -207,6 +223,18 @@ public partial class SiteMenuViewModel : ViewModelBase
 
     [RelayCommand]
     private Task TourTracker() => NavigationService.PushAsync(new TourTrackerView());
+
+    [RelayCommand]
+    private Task IncidentReport() => NavigationService.PushAsync(new IncidentReportView());
+
+    [RelayCommand]
+    private Task IncidentChecklist() => NavigationService.PushAsync(new IncidentChecklistView());
+
+    [RelayCommand]
+    private Task TemperatureLog() => NavigationService.PushAsync(new TemperatureLogView());
+
+    [RelayCommand]
+    private Task CustomReport(SiteMenuItem report) => NavigationService.PushAsync(new CustomReportView(report));
 
     [RelayCommand]
     private async Task SignOut()

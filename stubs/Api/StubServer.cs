@@ -31,6 +31,9 @@ public static class StubServer
         PolicyManualEndpoints.Map(app, store);
         TourTrackerEndpoints.Map(app, store);
         WatchdogEndpoints.Map(app, store);
+        IncidentEndpoints.Map(app, store);
+        TemperatureLogEndpoints.Map(app, store);
+        CustomReportEndpoints.Map(app, store);
         app.MapHub<StubHub>("/hub");
         return app;
     }

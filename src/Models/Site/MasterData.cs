@@ -1,7 +1,9 @@
 using OfficerReports.Models.Base;
 using OfficerReports.Models.DailyActivityReport;
+using OfficerReports.Models.Incident;
 using OfficerReports.Models.MaintenanceReport;
 using OfficerReports.Models.Scheduler;
+using OfficerReports.Models.TemperatureLog;
 
 namespace OfficerReports.Models.Site;
 
@@ -13,4 +15,6 @@ public class MasterData : ApiData
     public ObservationType ObservationData { get; set; }
     public List<Officer> Officers { get; set; }
     public MaintenanceType MaintenanceType { get; set; }
+    public IncidentType IncidentType { get; set; }
+    public EquipmentType EquipmentType { get; set; }
 }

@@ -1,0 +1,11 @@
+using OfficerReports.Views.Base;
+
+namespace OfficerReports.Views.TemperatureLog;
+
+public partial class TemperatureLogView : FormPageBase
+{
+    public TemperatureLogView()
+    {
+        InitializeComponent();
+    }
+}
