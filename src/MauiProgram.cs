@@ -41,6 +41,11 @@ using OfficerReports.ViewModels.TruckCheckInOut;
 using OfficerReports.ViewModels.VisitorCheckInOut;
 using OfficerReports.ViewModels.User;
 using OfficerReports.ViewModels.Vacation;
+using OfficerReports.Services.Incident;
+using OfficerReports.Services.TemperatureLog;
+using OfficerReports.ViewModels.CustomReport;
+using OfficerReports.ViewModels.Incident;
+using OfficerReports.ViewModels.TemperatureLog;
 
 namespace OfficerReports;
 
@@ -88,6 +93,9 @@ public static class MauiProgram
         services.AddSingleton<IParkingViolationService, ParkingViolationService>();
         services.AddSingleton<IPassOnLogService, PassOnLogService>();
         services.AddSingleton<IVacationService, VacationService>();
+        services.AddSingleton<IIncidentReportService, IncidentReportService>();
+        services.AddSingleton<ITemperatureLogService, TemperatureLogService>();
+        services.AddSingleton<ICustomReportService, CustomReportService>();
     }
 
     private static void RegisterViewModels(IServiceCollection services)
@@ -124,5 +132,9 @@ public static class MauiProgram
         services.AddTransient<PassOnLogDetailViewModel>();
         services.AddTransient<VacationRequestViewModel>();
         services.AddTransient<VacationReviewViewModel>();
+        services.AddTransient<IncidentReportViewModel>();
+        services.AddTransient<IncidentChecklistViewModel>();
+        services.AddTransient<TemperatureLogViewModel>();
+        services.AddTransient<CustomReportViewModel>();
     }
 }

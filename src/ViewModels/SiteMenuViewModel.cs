@@ -20,6 +20,10 @@ using OfficerReports.Views.VisitorCheckInOut;
 using OfficerReports.Views.ParkingViolation;
 using OfficerReports.Views.PassOnLog;
 using OfficerReports.Views.Vacation;
+using OfficerReports.Interfaces;
+using OfficerReports.Views.CustomReport;
+using OfficerReports.Views.Incident;
+using OfficerReports.Views.TemperatureLog;
 
 namespace OfficerReports.ViewModels;
 
@@ -121,7 +125,19 @@ public partial class SiteMenuViewModel : ViewModelBase
         {
             _isSiteOpened = true;
             _ = InitLoneWorkerSafetyCheck(Site.ClientSiteId);
+            _ = LoadCustomReports(Site.ClientSiteId);
         }
+    }
+
+    /// <summary>
+    /// Lists the site's custom reports under the Reports option, which shows once there are any.
+    /// </summary>
+    private Task LoadCustomReports(int clientSiteId)
+    {
+        var customReportService = App.ServiceProvider.GetRequiredService<ICustomReportService>();
+        return CallApi(() => customReportService.GetCustomReports(clientSiteId),
+            response => CustomReports = new ObservableCollection<SiteMenuItem>((List<SiteMenuItem>)response.ProcessedData),
+            preventMultipleCall: false, showLoader: false);
     }
 
     /// <summary>
@@ -230,6 +246,18 @@ public partial class SiteMenuViewModel : ViewModelBase
 
     [RelayCommand]
     private Task PassOnLogRead() => NavigationService.PushAsync(new PassOnLogReadView());
+
+    [RelayCommand]
+    private Task IncidentReport() => NavigationService.PushAsync(new IncidentReportView());
+
+    [RelayCommand]
+    private Task IncidentChecklist() => NavigationService.PushAsync(new IncidentChecklistView());
+
+    [RelayCommand]
+    private Task TemperatureLog() => NavigationService.PushAsync(new TemperatureLogView());
+
+    [RelayCommand]
+    private Task CustomReport(SiteMenuItem report) => NavigationService.PushAsync(new CustomReportView(report));
 
     [RelayCommand]
     private async Task SignOut()

@@ -35,6 +35,9 @@ public static class StubServer
         ParkingViolationEndpoints.Map(app, store);
         PassOnLogEndpoints.Map(app, store);
         VacationEndpoints.Map(app, store);
+        IncidentEndpoints.Map(app, store);
+        TemperatureLogEndpoints.Map(app, store);
+        CustomReportEndpoints.Map(app, store);
         app.MapHub<StubHub>("/hub");
         return app;
     }

@@ -1,8 +1,10 @@
 using OfficerReports.Models.Base;
 using OfficerReports.Models.DailyActivityReport;
+using OfficerReports.Models.Incident;
 using OfficerReports.Models.MaintenanceReport;
 using OfficerReports.Models.ParkingViolation;
 using OfficerReports.Models.Scheduler;
+using OfficerReports.Models.TemperatureLog;
 
 namespace OfficerReports.Models.Site;
 
@@ -15,4 +17,6 @@ public class MasterData : ApiData
     public List<Officer> Officers { get; set; }
     public MaintenanceType MaintenanceType { get; set; }
     public ParkingViolationType ParkingViolationType { get; set; }
+    public IncidentType IncidentType { get; set; }
+    public EquipmentType EquipmentType { get; set; }
 }
