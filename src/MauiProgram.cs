@@ -31,6 +31,9 @@ using OfficerReports.ViewModels.Site;
 using OfficerReports.ViewModels.TagManager;
 using OfficerReports.ViewModels.TourTracker;
 using OfficerReports.ViewModels.User;
+using OfficerReports.Services.Asot;
+using OfficerReports.Services.SosAlert;
+using OfficerReports.ViewModels.IdScan;
 
 namespace OfficerReports;
 
@@ -73,6 +76,8 @@ public static class MauiProgram
         services.AddSingleton<ITourTrackerService, TourTrackerService>();
         services.AddSingleton<ISignalRClient, SignalRClient>();
         services.AddSingleton<ILoneWorkerSafetyCheckService, LoneWorkerSafetyCheckService>();
+        services.AddSingleton<IAsotService, AsotService>();
+        services.AddSingleton<ISosAlertService, SosAlertService>();
     }
 
     private static void RegisterViewModels(IServiceCollection services)
@@ -95,5 +100,7 @@ public static class MauiProgram
         services.AddTransient<TagWriterViewModel>();
         services.AddTransient<TourTrackerViewModel>();
         services.AddTransient<LoneWorkerSafetyCheckViewModel>();
+        services.AddTransient<IdScanViewModel>();
+        services.AddTransient<AsotLogViewModel>();
     }
 }

@@ -70,6 +70,7 @@ public partial class MenuViewModel : ViewModelBase
         await userService.SignOut(clientSiteId);
         oneSignalNotificationService.Logout();
         App.ServiceProvider.GetRequiredService<Services.LoneWorkerSafetyCheck.ILoneWorkerSafetyCheckNotificationService>().Destroy();
+        App.ServiceProvider.GetRequiredService<Services.Asot.IAsotService>().Destroy();
         LoggedInUser = null;
         App.ServiceProvider.GetRequiredService<Services.Navigation.INavigationService>().SetRootPage(new LoginView());
     }

@@ -15,6 +15,11 @@ using OfficerReports.Views.PolicyManual;
 using OfficerReports.Views.PostOrder;
 using OfficerReports.Views.TourTracker;
 using OfficerReports.Views.LoneWorkerSafetyCheck;
+using OfficerReports.Interfaces;
+using OfficerReports.Services.Asot;
+using OfficerReports.Services.SosAlert;
+using OfficerReports.Views;
+using OfficerReports.Views.IdScan;
 
 namespace OfficerReports.ViewModels;
 
@@ -116,6 +121,8 @@ public partial class SiteMenuViewModel : ViewModelBase
         {
             _isSiteOpened = true;
             _ = InitLoneWorkerSafetyCheck(Site.ClientSiteId);
+            if (IsAsotLogsVisible)
+                App.ServiceProvider.GetRequiredService<IAsotService>().Init(_signalRClient, App.ServiceProvider.GetRequiredService<INetworkUtility>());
         }
     }
 
@@ -197,7 +204,11 @@ public partial class SiteMenuViewModel : ViewModelBase
     private Task MaintenanceReport() => NavigationService.PushAsync(new MaintenanceReportView());
 
     [RelayCommand]
-    private Task SwitchSite() => NavigationService.PopAsync();
+    private Task SwitchSite()
+    {
+        App.ServiceProvider.GetRequiredService<IAsotService>().Destroy();
+        return NavigationService.PopAsync();
+    }
 
     [RelayCommand]
     private Task PolicyManual() => NavigationService.PushAsync(new PolicyManualView());
@@ -237,13 +248,25 @@ public partial class SiteMenuViewModel : ViewModelBase
     private Task Chat() => Task.CompletedTask;
 
     [RelayCommand]
-    private Task IdScan() => Task.CompletedTask;
+    private Task IdScan() => NavigationService.PushAsync(new IdScanView());
 
     [RelayCommand]
-    private Task AsotLog() => Task.CompletedTask;
+    private Task AsotLog() => NavigationService.PushAsync(new AsotLogView());
 
+    /// <summary>
+    /// Once the officer confirms, sends the site's SOS alert with the phone's position (kept to be
+    /// sent when offline).
+    /// </summary>
     [RelayCommand]
-    private Task SosAlert() => Task.CompletedTask;
+    private async Task SosAlert()
+    {
+        if (!await DialogService.Confirm(AppResource.Sos_Alert_Confirmation))
+            return;
+
+        var sosAlertService = App.ServiceProvider.GetRequiredService<ISosAlertService>();
+        await CallApi(() => sosAlertService.SendSosAlert(Site.ClientSiteId),
+            response => DialogService.ShowMessage(AppResource.Sos, response.IsCached ? response.Message : AppResource.Sos_Alert_Sent));
+    }
 
     #endregion
 }

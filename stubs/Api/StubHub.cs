@@ -33,4 +33,14 @@ public class StubHub : Hub
     /// A late lone worker safety check alert, sent by the app after the HTTP one.
     /// </summary>
     public void SendLateWatchdog(JsonObject alert) => WatchdogEndpoints.RecordLateAlert(_store, SignedInUser, alert, "hub");
+
+    /// <summary>
+    /// An ASOT report: the officer at a site; kept in asotRequests with the signed-in user.
+    /// </summary>
+    public void SendAsot(JsonObject request)
+    {
+        request["senderUserId"] = (int)SignedInUser["userId"]!;
+        request["receivedAt"] = DateTime.UtcNow;
+        _store.Insert("asotRequests", request, "asotRequestId");
+    }
 }

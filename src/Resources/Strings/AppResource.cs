@@ -1913,6 +1913,12 @@ namespace OfficerReports.Resources.Strings {
             }
         }
 
+        public static string Sos_Alert_Confirmation {
+            get {
+                return ResourceManager.GetString("Sos_Alert_Confirmation", resourceCulture);
+            }
+        }
+
         public static string Site_Check_Report {
             get {
                 return ResourceManager.GetString("Site_Check_Report", resourceCulture);

@@ -101,7 +101,7 @@ public class IdScanViewModel : ViewModelBase
         var client = new HttpClient();
         client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", "<ID_SCAN_SECRET_KEY>");
         var jsonContext = JsonConvert.SerializeObject(scan);
-        await client.PostAsync(new Uri("https://dvs2.idware.net/api/v3/Verify").ToString(), new StringContent(jsonContext, Encoding.UTF8, "application/json"));
+        await client.PostAsync(new Uri(Constants.AppConstants.IdScanUrl).ToString(), new StringContent(jsonContext, Encoding.UTF8, "application/json"));
     }
 }
 
