@@ -46,6 +46,9 @@ using OfficerReports.Services.TemperatureLog;
 using OfficerReports.ViewModels.CustomReport;
 using OfficerReports.ViewModels.Incident;
 using OfficerReports.ViewModels.TemperatureLog;
+using OfficerReports.Services.Asot;
+using OfficerReports.Services.SosAlert;
+using OfficerReports.ViewModels.IdScan;
 
 namespace OfficerReports;
 
@@ -96,6 +99,8 @@ public static class MauiProgram
         services.AddSingleton<IIncidentReportService, IncidentReportService>();
         services.AddSingleton<ITemperatureLogService, TemperatureLogService>();
         services.AddSingleton<ICustomReportService, CustomReportService>();
+        services.AddSingleton<IAsotService, AsotService>();
+        services.AddSingleton<ISosAlertService, SosAlertService>();
     }
 
     private static void RegisterViewModels(IServiceCollection services)
@@ -136,5 +141,7 @@ public static class MauiProgram
         services.AddTransient<IncidentChecklistViewModel>();
         services.AddTransient<TemperatureLogViewModel>();
         services.AddTransient<CustomReportViewModel>();
+        services.AddTransient<IdScanViewModel>();
+        services.AddTransient<AsotLogViewModel>();
     }
 }

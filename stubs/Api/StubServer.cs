@@ -38,6 +38,7 @@ public static class StubServer
         IncidentEndpoints.Map(app, store);
         TemperatureLogEndpoints.Map(app, store);
         CustomReportEndpoints.Map(app, store);
+        IdScanAndSosEndpoints.Map(app, store);
         app.MapHub<StubHub>("/hub");
         return app;
     }
