@@ -2,14 +2,18 @@ using Microsoft.Extensions.Logging;
 using OfficerReports.ApiClient;
 using OfficerReports.Interfaces;
 using OfficerReports.Services;
+using OfficerReports.Services.ClockInOut;
 using OfficerReports.Services.Connectivity;
 using OfficerReports.Services.Dialog;
 using OfficerReports.Services.LoneWorkerSafetyCheck;
 using OfficerReports.Services.Navigation;
 using OfficerReports.Services.Notifications;
+using OfficerReports.Services.Scheduler;
 using OfficerReports.Services.SiteService;
 using OfficerReports.Services.User;
 using OfficerReports.ViewModels;
+using OfficerReports.ViewModels.ClockInOut;
+using OfficerReports.ViewModels.Scheduler;
 using OfficerReports.ViewModels.Site;
 using OfficerReports.ViewModels.User;
 
@@ -41,6 +45,8 @@ public static class MauiProgram
         services.AddSingleton<ISiteService, SiteService>();
         services.AddSingleton<ILoneWorkerSafetyCheckNotificationService, LoneWorkerSafetyCheckNotificationService>();
         services.AddSingleton<IOneSignalNotificationService, OneSignalNotificationService>();
+        services.AddSingleton<IClockInOutService, ClockInOutService>();
+        services.AddSingleton<ISchedulerService, SchedulerService>();
     }
 
     private static void RegisterViewModels(IServiceCollection services)
@@ -50,5 +56,7 @@ public static class MauiProgram
         services.AddTransient<MenuViewModel>();
         services.AddTransient<SiteListViewModel>();
         services.AddTransient<SiteMenuViewModel>();
+        services.AddTransient<ClockInOutViewModel>();
+        services.AddTransient<SchedulerViewModel>();
     }
 }

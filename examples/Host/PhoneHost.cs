@@ -122,6 +122,9 @@ public class PhoneHost
 
         if (root is NavigationPage navigation)
         {
+            // Pushed is not raised without a platform handler; a page joins the stack as a child,
+            // and is enabled then so its own alerts are shown.
+            navigation.ChildAdded += (_, e) => SetPlatformEnabled((VisualElement)e.Element);
             navigation.Pushed += (_, e) =>
             {
                 var stack = navigation.Navigation.NavigationStack;

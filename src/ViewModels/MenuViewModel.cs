@@ -4,6 +4,7 @@ using OfficerReports.Services.Notifications;
 using OfficerReports.Services.User;
 using OfficerReports.ViewModels.Base;
 using OfficerReports.Views;
+using OfficerReports.Views.Scheduler;
 using OfficerReports.Views.Site;
 
 namespace OfficerReports.ViewModels;
@@ -40,6 +41,9 @@ public partial class MenuViewModel : ViewModelBase
         LoggedInUser = user;
         IsTagManagerAvailable = isTagManagerAvailable;
     }
+
+    [RelayCommand]
+    private Task ViewScheduler() => NavigationService.PushAsync(new SchedulerView());
 
     [RelayCommand]
     private Task SelectWorkSite() => NavigationService.PushAsync(new SiteListView());

@@ -5,6 +5,8 @@ using OfficerReports.Resources.Strings;
 using OfficerReports.Services.Notifications;
 using OfficerReports.Services.User;
 using OfficerReports.ViewModels.Base;
+using OfficerReports.Views.ClockInOut;
+using OfficerReports.Views.Scheduler;
 
 namespace OfficerReports.ViewModels;
 
@@ -149,6 +151,12 @@ public partial class SiteMenuViewModel : ViewModelBase
     #endregion
 
     #region Commands
+
+    [RelayCommand]
+    private Task ClockInOut() => NavigationService.PushAsync(new ClockInOutView());
+
+    [RelayCommand]
+    private Task ViewScheduler() => NavigationService.PushAsync(new SchedulerView());
 
     [RelayCommand]
     private Task SwitchSite() => NavigationService.PopAsync();

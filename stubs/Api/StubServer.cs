@@ -26,6 +26,8 @@ public static class StubServer
         var app = builder.Build();
         AccountEndpoints.Map(app, store);
         SiteEndpoints.Map(app, store);
+        ClockInOutEndpoints.Map(app, store);
+        ShiftEndpoints.Map(app, store);
         return app;
     }
 }

@@ -750,6 +750,18 @@ namespace OfficerReports.Resources.Strings {
             }
         }
 
+        public static string On_Break {
+            get {
+                return ResourceManager.GetString("On_Break", resourceCulture);
+            }
+        }
+
+        public static string On_Lunch {
+            get {
+                return ResourceManager.GetString("On_Lunch", resourceCulture);
+            }
+        }
+
         public static string View_Schedule {
             get {
                 return ResourceManager.GetString("View_Schedule", resourceCulture);
