@@ -2,6 +2,7 @@ using Microsoft.Extensions.Logging;
 using OfficerReports.ApiClient;
 using OfficerReports.Interfaces;
 using OfficerReports.Services;
+using OfficerReports.Services.ClockInOut;
 using OfficerReports.Services.Connectivity;
 using OfficerReports.Services.DailyActivityReport;
 using OfficerReports.Services.FieldInspection;
@@ -18,6 +19,7 @@ using OfficerReports.Services.Notifications;
 using OfficerReports.Services.PassOnLog;
 using OfficerReports.Services.PolicyManual;
 using OfficerReports.Services.PostOrder;
+using OfficerReports.Services.Scheduler;
 using OfficerReports.Services.SiteService;
 using OfficerReports.Services.TourTracker;
 using OfficerReports.Services.TruckCheckInOut;
@@ -34,6 +36,8 @@ using OfficerReports.ViewModels.PolicyManual;
 using OfficerReports.ViewModels.PostOrder;
 using OfficerReports.ViewModels.LoneWorkerSafetyCheck;
 using OfficerReports.ViewModels.PassOnLog;
+using OfficerReports.ViewModels.ClockInOut;
+using OfficerReports.ViewModels.Scheduler;
 using OfficerReports.ViewModels.Site;
 using OfficerReports.ViewModels.TagManager;
 using OfficerReports.ViewModels.TourTracker;
@@ -101,6 +105,8 @@ public static class MauiProgram
         services.AddSingleton<ICustomReportService, CustomReportService>();
         services.AddSingleton<IAsotService, AsotService>();
         services.AddSingleton<ISosAlertService, SosAlertService>();
+        services.AddSingleton<IClockInOutService, ClockInOutService>();
+        services.AddSingleton<ISchedulerService, SchedulerService>();
     }
 
     private static void RegisterViewModels(IServiceCollection services)
@@ -143,5 +149,7 @@ public static class MauiProgram
         services.AddTransient<CustomReportViewModel>();
         services.AddTransient<IdScanViewModel>();
         services.AddTransient<AsotLogViewModel>();
+        services.AddTransient<ClockInOutViewModel>();
+        services.AddTransient<SchedulerViewModel>();
     }
 }

@@ -5,6 +5,7 @@ using OfficerReports.Services.User;
 using OfficerReports.ViewModels.Base;
 using OfficerReports.Views;
 using OfficerReports.Views.PolicyManual;
+using OfficerReports.Views.Scheduler;
 using OfficerReports.Views.Site;
 using OfficerReports.Views.TagManager;
 using OfficerReports.Views.Vacation;
@@ -43,6 +44,9 @@ public partial class MenuViewModel : ViewModelBase
         LoggedInUser = user;
         IsTagManagerAvailable = isTagManagerAvailable;
     }
+
+    [RelayCommand]
+    private Task ViewScheduler() => NavigationService.PushAsync(new SchedulerView());
 
     [RelayCommand]
     private Task SelectWorkSite() => NavigationService.PushAsync(new SiteListView());

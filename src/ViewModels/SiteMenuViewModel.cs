@@ -28,6 +28,8 @@ using OfficerReports.Services.Asot;
 using OfficerReports.Services.SosAlert;
 using OfficerReports.Views;
 using OfficerReports.Views.IdScan;
+using OfficerReports.Views.ClockInOut;
+using OfficerReports.Views.Scheduler;
 
 namespace OfficerReports.ViewModels;
 
@@ -268,6 +270,12 @@ public partial class SiteMenuViewModel : ViewModelBase
 
     [RelayCommand]
     private Task CustomReport(SiteMenuItem report) => NavigationService.PushAsync(new CustomReportView(report));
+
+    [RelayCommand]
+    private Task ClockInOut() => NavigationService.PushAsync(new ClockInOutView());
+
+    [RelayCommand]
+    private Task ViewScheduler() => NavigationService.PushAsync(new SchedulerView());
 
     [RelayCommand]
     private async Task SignOut()

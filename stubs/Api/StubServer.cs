@@ -40,6 +40,8 @@ public static class StubServer
         CustomReportEndpoints.Map(app, store);
         IdScanAndSosEndpoints.Map(app, store);
         app.MapHub<StubHub>("/hub");
+        ClockInOutEndpoints.Map(app, store);
+        ShiftEndpoints.Map(app, store);
         return app;
     }
 }

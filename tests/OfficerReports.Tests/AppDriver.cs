@@ -134,8 +134,9 @@ public sealed class AppDriver : IAsyncDisposable
 
     public async ValueTask DisposeAsync()
     {
-        await _server.StopAsync();
-        await _server.DisposeAsync();
+        // Open hub connections do not hold the next test up.
+        await _server.StopAsync(new CancellationTokenSource(TimeSpan.FromSeconds(2)).Token);
+        await _server.DisposeAsync().AsTask().WaitAsync(TimeSpan.FromSeconds(10));
     }
 
     private static int FreePort()
