@@ -2,6 +2,7 @@ using Microsoft.Extensions.Logging;
 using OfficerReports.ApiClient;
 using OfficerReports.Interfaces;
 using OfficerReports.Services;
+using OfficerReports.Services.Chat;
 using OfficerReports.Services.Connectivity;
 using OfficerReports.Services.DailyActivityReport;
 using OfficerReports.Services.FieldInspection;
@@ -20,6 +21,7 @@ using OfficerReports.Services.SiteService;
 using OfficerReports.Services.TourTracker;
 using OfficerReports.Services.User;
 using OfficerReports.ViewModels;
+using OfficerReports.ViewModels.Chat;
 using OfficerReports.ViewModels.DailyActivityReport;
 using OfficerReports.ViewModels.FieldInspection;
 using OfficerReports.ViewModels.MaintenanceReport;
@@ -73,6 +75,8 @@ public static class MauiProgram
         services.AddSingleton<ITourTrackerService, TourTrackerService>();
         services.AddSingleton<ISignalRClient, SignalRClient>();
         services.AddSingleton<ILoneWorkerSafetyCheckService, LoneWorkerSafetyCheckService>();
+        services.AddSingleton<IMessagingService, MessagingService>();
+        services.AddSingleton<IPlatformServices, PlatformServices>();
     }
 
     private static void RegisterViewModels(IServiceCollection services)
@@ -95,5 +99,6 @@ public static class MauiProgram
         services.AddTransient<TagWriterViewModel>();
         services.AddTransient<TourTrackerViewModel>();
         services.AddTransient<LoneWorkerSafetyCheckViewModel>();
+        services.AddTransient<ChatGroupsViewModel>();
     }
 }

@@ -125,6 +125,9 @@ public class PhoneHost
 
         if (root is NavigationPage navigation)
         {
+            // Without a platform handler Pushed is not raised: a page put on the stack is attached
+            // here, so it can show its own alerts and action sheets.
+            navigation.ChildAdded += (_, e) => SetPlatformEnabled((VisualElement)e.Element);
             navigation.Pushed += (_, e) =>
             {
                 var stack = navigation.Navigation.NavigationStack;

@@ -2,6 +2,7 @@ using System;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.SignalR.Client;
 using OfficerReports.Models.Authentication;
+using OfficerReports.Models.Chat;
 using OfficerReports.Services.Asot;
 using OfficerReports.Services.SiteService;
 using Sentry;
@@ -15,6 +16,10 @@ namespace OfficerReports.ApiClient;
 public interface ISignalRClient
 {
     event EventHandler OnSignalRConnected;
+    /// <summary>
+    /// A chat message the hub passes on from one of the officer's groups, raised on the UI thread.
+    /// </summary>
+    event EventHandler<Message> OnMessageReceived;
     bool IsConnecting { get; }
     bool IsConnected { get; }
     void Connect(Action onConnect);

@@ -2,6 +2,7 @@ using Microsoft.AspNetCore.SignalR.Client;
 using Microsoft.Extensions.Logging;
 using OfficerReports.Constants;
 using OfficerReports.Helpers;
+using OfficerReports.Models.Chat;
 
 namespace OfficerReports.ApiClient;
 
@@ -14,6 +15,7 @@ public class SignalRClient : ISignalRClient
 {
     private readonly ILogger<SignalRClient> _logger;
     private HubConnection _connection;
+    private int _starting;
 
     public SignalRClient(ILogger<SignalRClient> logger)
     {
@@ -22,7 +24,9 @@ public class SignalRClient : ISignalRClient
 
     public event EventHandler OnSignalRConnected;
 
-    public bool IsConnecting => _connection?.State is HubConnectionState.Connecting or HubConnectionState.Reconnecting;
+    public event EventHandler<Message> OnMessageReceived;
+
+    public bool IsConnecting => _starting == 1 || _connection?.State is HubConnectionState.Connecting or HubConnectionState.Reconnecting;
 
     public bool IsConnected => _connection?.State == HubConnectionState.Connected;
 
@@ -31,12 +35,14 @@ public class SignalRClient : ISignalRClient
     /// </summary>
     public async void Connect(Action onConnect)
     {
-        if (IsConnecting || IsConnected)
+        // A second caller while the first is still starting the connection waits for that one.
+        if (IsConnecting || IsConnected || Interlocked.Exchange(ref _starting, 1) == 1)
             return;
 
         var connection = new HubConnectionBuilder()
             .WithUrl(AppConstants.HubUrl, options => options.AccessTokenProvider = () => Task.FromResult(AuthTokenManager.Token))
             .Build();
+        connection.On<Message>("ReceiveMessage", message => MainThread.BeginInvokeOnMainThread(() => OnMessageReceived?.Invoke(this, message)));
         _connection = connection;
         try
         {
@@ -47,6 +53,10 @@ public class SignalRClient : ISignalRClient
         catch (Exception exception)
         {
             _logger.LogError(exception, "SignalR connection failed");
+        }
+        finally
+        {
+            _starting = 0;
         }
     }
 

@@ -31,6 +31,18 @@ public class CardView : Border
     public Color CardBackgroundColor { get => (Color)GetValue(CardBackgroundColorProperty); set => SetValue(CardBackgroundColorProperty, value); }
 
     /// <summary>
+    /// The style of the card's content, spacing it from the card's edge.
+    /// </summary>
+    public Style CardViewPaddingStyle { get; set; }
+
+    protected override void OnPropertyChanged(string propertyName = null)
+    {
+        base.OnPropertyChanged(propertyName);
+        if (propertyName == ContentProperty.PropertyName && Content is View content && CardViewPaddingStyle != null)
+            content.Style = CardViewPaddingStyle;
+    }
+
+    /// <summary>
     /// Runs the card's command, as a tap does.
     /// </summary>
     public void Tap()

@@ -1,6 +1,9 @@
 using System.Collections.ObjectModel;
 using CommunityToolkit.Mvvm.Input;
+using CommunityToolkit.Mvvm.Messaging;
+using CommunityToolkit.Mvvm.Messaging.Messages;
 using OfficerReports.ApiClient;
+using OfficerReports.Models.Chat;
 using OfficerReports.Models.Site;
 using OfficerReports.Resources.Strings;
 using OfficerReports.Services.LoneWorkerSafetyCheck;
@@ -15,6 +18,7 @@ using OfficerReports.Views.PolicyManual;
 using OfficerReports.Views.PostOrder;
 using OfficerReports.Views.TourTracker;
 using OfficerReports.Views.LoneWorkerSafetyCheck;
+using OfficerReports.Views.Chat;
 
 namespace OfficerReports.ViewModels;
 
@@ -29,6 +33,8 @@ public partial class SiteMenuViewModel : ViewModelBase
     private bool _isSiteOpened;
     private readonly Dictionary<string, bool> _visibility = new();
     private ObservableCollection<SiteMenuItem> _customReports = new();
+    private readonly Dictionary<int, int> _unreadMessages = new();
+    private int? _openChatGroupId;
 
     #endregion
 
@@ -41,6 +47,7 @@ public partial class SiteMenuViewModel : ViewModelBase
         _oneSignalNotificationService = oneSignalNotificationService;
         _loneWorkerSafetyCheckNotificationService = loneWorkerSafetyCheckNotificationService;
         _signalRClient = signalRClient;
+        WeakReferenceMessenger.Default.Register<SiteMenuViewModel, ValueChangedMessage<ChatGroup>>(this, (r, m) => r.OnChatGroupOpened(m.Value));
     }
 
     #endregion
@@ -116,7 +123,34 @@ public partial class SiteMenuViewModel : ViewModelBase
         {
             _isSiteOpened = true;
             _ = InitLoneWorkerSafetyCheck(Site.ClientSiteId);
+            if (IsMessagingVisible)
+            {
+                // Chat messages arrive over the hub while the chat is closed, for the unread badge.
+                _signalRClient.OnMessageReceived += OnChatMessageReceived;
+                _signalRClient.Connect(null);
+            }
         }
+    }
+
+    /// <summary>
+    /// A message of a group that is not open counts as unread until the group is opened.
+    /// </summary>
+    private void OnChatMessageReceived(object sender, Message message)
+    {
+        if (message.ChatGroupId == _openChatGroupId)
+            return;
+        _unreadMessages[message.ChatGroupId] = _unreadMessages.GetValueOrDefault(message.ChatGroupId) + 1;
+        UnreadMessageCount.UnreadMessagesCount = _unreadMessages.Values.Sum();
+    }
+
+    /// <summary>
+    /// The chat page tells which group it shows (null once it is closed).
+    /// </summary>
+    private void OnChatGroupOpened(ChatGroup chatGroup)
+    {
+        _openChatGroupId = chatGroup?.ChatGroupId;
+        if (chatGroup != null && _unreadMessages.Remove(chatGroup.ChatGroupId))
+            UnreadMessageCount.UnreadMessagesCount = _unreadMessages.Values.Sum();
     }
 
     /// <summary>
@@ -234,7 +268,7 @@ public partial class SiteMenuViewModel : ViewModelBase
     private Task LoneWorkerSafetyCheck() => NavigationService.PushAsync(new LoneWorkerSafetyCheckView());
 
     [RelayCommand]
-    private Task Chat() => Task.CompletedTask;
+    private Task Chat() => NavigationService.PushAsync(new ChatGroupsView());
 
     [RelayCommand]
     private Task IdScan() => Task.CompletedTask;

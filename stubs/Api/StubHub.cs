@@ -19,18 +19,26 @@ public class StubHub : Hub
 
     private JsonObject SignedInUser => (JsonObject)Context.Items["user"];
 
-    public override Task OnConnectedAsync()
+    public override async Task OnConnectedAsync()
     {
         var user = _store.UserOf(Context.GetHttpContext()!.Request);
         if (user == null)
             Context.Abort();
         else
+        {
             Context.Items["user"] = user;
-        return base.OnConnectedAsync();
+            await Groups.AddToGroupAsync(Context.ConnectionId, ChatEndpoints.UserGroup((int)user["userId"]!));
+        }
+        await base.OnConnectedAsync();
     }
 
     /// <summary>
     /// A late lone worker safety check alert, sent by the app after the HTTP one.
     /// </summary>
     public void SendLateWatchdog(JsonObject alert) => WatchdogEndpoints.RecordLateAlert(_store, SignedInUser, alert, "hub");
+
+    /// <summary>
+    /// A chat message the officer sends to one of their groups; the other members receive it.
+    /// </summary>
+    public Task SendMessage(JsonObject message) => ChatEndpoints.Post(_store, Clients, SignedInUser, message);
 }

@@ -31,6 +31,7 @@ public static class StubServer
         PolicyManualEndpoints.Map(app, store);
         TourTrackerEndpoints.Map(app, store);
         WatchdogEndpoints.Map(app, store);
+        ChatEndpoints.Map(app, store);
         app.MapHub<StubHub>("/hub");
         return app;
     }

@@ -2493,5 +2493,23 @@ namespace OfficerReports.Resources.Strings {
                 return ResourceManager.GetString("AsotLogs", resourceCulture);
             }
         }
+
+        public static string Resend {
+            get {
+                return ResourceManager.GetString("Resend", resourceCulture);
+            }
+        }
+
+        public static string OperationSelection {
+            get {
+                return ResourceManager.GetString("OperationSelection", resourceCulture);
+            }
+        }
+
+        public static string Send {
+            get {
+                return ResourceManager.GetString("Send", resourceCulture);
+            }
+        }
     }
 }

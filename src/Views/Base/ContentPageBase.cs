@@ -58,13 +58,15 @@ public class ContentPageBase : ContentPage, IUiFieldValidator
         banner.SetBinding(Label.TextProperty, nameof(TopNotificationBanner.Message));
         banner.SetBinding(IsVisibleProperty, nameof(TopNotificationBanner.IsVisible));
 
-        _refreshView = new RefreshView { Content = _contentHost, IsEnabled = false };
+        _refreshView = new RefreshView { Content = _contentHost };
         _refreshView.Command = new Command(async () =>
         {
             await OnPageRefreshing();
             _refreshView.IsRefreshing = false;
         });
-        _refreshView.SetBinding(IsEnabledProperty, new Binding(nameof(EnableAutoRefresh), source: this));
+        // Only pulling to refresh follows EnableAutoRefresh: a disabled RefreshView would disable the
+        // page's content too.
+        _refreshView.SetBinding(RefreshView.IsRefreshEnabledProperty, new Binding(nameof(EnableAutoRefresh), source: this));
 
         var loader = new ActivityIndicator { HorizontalOptions = LayoutOptions.Center, VerticalOptions = LayoutOptions.Center };
         loader.SetBinding(ActivityIndicator.IsRunningProperty, nameof(ViewModelBase.IsBusy));

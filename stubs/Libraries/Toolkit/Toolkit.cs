@@ -1,5 +1,5 @@
-// Stand-in for CommunityToolkit.Maui (not served here): the popup, its presentation and the
-// converters this app names, under the toolkit's XAML namespace. A popup is drawn by the phone's
+// Stand-in for CommunityToolkit.Maui (not served here): the popup, its presentation, the toast and
+// the converters this app names, under the toolkit's XAML namespace. A popup is drawn by the phone's
 // platform; here a shown popup is kept in PopupExtensions.OpenPopups until it is closed.
 using System.Globalization;
 
@@ -78,5 +78,31 @@ namespace CommunityToolkit.Maui.Converters
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture) => !string.IsNullOrEmpty(value as string);
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) => throw new NotSupportedException();
+    }
+}
+
+namespace CommunityToolkit.Maui.Alerts
+{
+    /// <summary>
+    /// A toast is drawn by the phone's platform; here the text of each shown toast is kept in Shown.
+    /// </summary>
+    public class Toast
+    {
+        private static readonly List<string> ShownTexts = new();
+
+        private string _text;
+
+        public static IReadOnlyList<string> Shown
+        {
+            get { lock (ShownTexts) return ShownTexts.ToList(); }
+        }
+
+        public static Toast Make(string message) => new() { _text = message };
+
+        public Task Show(CancellationToken token = default)
+        {
+            lock (ShownTexts) ShownTexts.Add(_text);
+            return Task.CompletedTask;
+        }
     }
 }
