@@ -3,6 +3,7 @@ using OfficerReports.ApiClient;
 using OfficerReports.Interfaces;
 using OfficerReports.Services;
 using OfficerReports.Services.ClockInOut;
+using OfficerReports.Services.Chat;
 using OfficerReports.Services.Connectivity;
 using OfficerReports.Services.DailyActivityReport;
 using OfficerReports.Services.FieldInspection;
@@ -27,6 +28,7 @@ using OfficerReports.Services.VisitorCheckInOut;
 using OfficerReports.Services.User;
 using OfficerReports.Services.Vacation;
 using OfficerReports.ViewModels;
+using OfficerReports.ViewModels.Chat;
 using OfficerReports.ViewModels.DailyActivityReport;
 using OfficerReports.ViewModels.FieldInspection;
 using OfficerReports.ViewModels.MaintenanceReport;
@@ -107,6 +109,8 @@ public static class MauiProgram
         services.AddSingleton<ISosAlertService, SosAlertService>();
         services.AddSingleton<IClockInOutService, ClockInOutService>();
         services.AddSingleton<ISchedulerService, SchedulerService>();
+        services.AddSingleton<IMessagingService, MessagingService>();
+        services.AddSingleton<IPlatformServices, PlatformServices>();
     }
 
     private static void RegisterViewModels(IServiceCollection services)
@@ -151,5 +155,6 @@ public static class MauiProgram
         services.AddTransient<AsotLogViewModel>();
         services.AddTransient<ClockInOutViewModel>();
         services.AddTransient<SchedulerViewModel>();
+        services.AddTransient<ChatGroupsViewModel>();
     }
 }

@@ -1,6 +1,9 @@
 using System.Collections.ObjectModel;
 using CommunityToolkit.Mvvm.Input;
+using CommunityToolkit.Mvvm.Messaging;
+using CommunityToolkit.Mvvm.Messaging.Messages;
 using OfficerReports.ApiClient;
+using OfficerReports.Models.Chat;
 using OfficerReports.Models.Site;
 using OfficerReports.Resources.Strings;
 using OfficerReports.Services.LoneWorkerSafetyCheck;
@@ -30,6 +33,7 @@ using OfficerReports.Views;
 using OfficerReports.Views.IdScan;
 using OfficerReports.Views.ClockInOut;
 using OfficerReports.Views.Scheduler;
+using OfficerReports.Views.Chat;
 
 namespace OfficerReports.ViewModels;
 
@@ -44,6 +48,8 @@ public partial class SiteMenuViewModel : ViewModelBase
     private bool _isSiteOpened;
     private readonly Dictionary<string, bool> _visibility = new();
     private ObservableCollection<SiteMenuItem> _customReports = new();
+    private readonly Dictionary<int, int> _unreadMessages = new();
+    private int? _openChatGroupId;
 
     #endregion
 
@@ -56,6 +62,7 @@ public partial class SiteMenuViewModel : ViewModelBase
         _oneSignalNotificationService = oneSignalNotificationService;
         _loneWorkerSafetyCheckNotificationService = loneWorkerSafetyCheckNotificationService;
         _signalRClient = signalRClient;
+        WeakReferenceMessenger.Default.Register<SiteMenuViewModel, ValueChangedMessage<ChatGroup>>(this, (r, m) => r.OnChatGroupOpened(m.Value));
     }
 
     #endregion
@@ -134,6 +141,12 @@ public partial class SiteMenuViewModel : ViewModelBase
             _ = LoadCustomReports(Site.ClientSiteId);
             if (IsAsotLogsVisible)
                 App.ServiceProvider.GetRequiredService<IAsotService>().Init(_signalRClient, App.ServiceProvider.GetRequiredService<INetworkUtility>());
+            if (IsMessagingVisible)
+            {
+                // Chat messages arrive over the hub while the chat is closed, for the unread badge.
+                _signalRClient.OnMessageReceived += OnChatMessageReceived;
+                _signalRClient.Connect(null);
+            }
         }
     }
 
@@ -146,6 +159,27 @@ public partial class SiteMenuViewModel : ViewModelBase
         return CallApi(() => customReportService.GetCustomReports(clientSiteId),
             response => CustomReports = new ObservableCollection<SiteMenuItem>((List<SiteMenuItem>)response.ProcessedData),
             preventMultipleCall: false, showLoader: false);
+    }
+
+    /// <summary>
+    /// A message of a group that is not open counts as unread until the group is opened.
+    /// </summary>
+    private void OnChatMessageReceived(object sender, Message message)
+    {
+        if (message.ChatGroupId == _openChatGroupId)
+            return;
+        _unreadMessages[message.ChatGroupId] = _unreadMessages.GetValueOrDefault(message.ChatGroupId) + 1;
+        UnreadMessageCount.UnreadMessagesCount = _unreadMessages.Values.Sum();
+    }
+
+    /// <summary>
+    /// The chat page tells which group it shows (null once it is closed).
+    /// </summary>
+    private void OnChatGroupOpened(ChatGroup chatGroup)
+    {
+        _openChatGroupId = chatGroup?.ChatGroupId;
+        if (chatGroup != null && _unreadMessages.Remove(chatGroup.ChatGroupId))
+            UnreadMessageCount.UnreadMessagesCount = _unreadMessages.Values.Sum();
     }
 
     /// <summary>
@@ -306,7 +340,7 @@ public partial class SiteMenuViewModel : ViewModelBase
     private Task LoneWorkerSafetyCheck() => NavigationService.PushAsync(new LoneWorkerSafetyCheckView());
 
     [RelayCommand]
-    private Task Chat() => Task.CompletedTask;
+    private Task Chat() => NavigationService.PushAsync(new ChatGroupsView());
 
     [RelayCommand]
     private Task IdScan() => NavigationService.PushAsync(new IdScanView());

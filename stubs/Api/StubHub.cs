@@ -19,14 +19,17 @@ public class StubHub : Hub
 
     private JsonObject SignedInUser => (JsonObject)Context.Items["user"];
 
-    public override Task OnConnectedAsync()
+    public override async Task OnConnectedAsync()
     {
         var user = _store.UserOf(Context.GetHttpContext()!.Request);
         if (user == null)
             Context.Abort();
         else
+        {
             Context.Items["user"] = user;
-        return base.OnConnectedAsync();
+            await Groups.AddToGroupAsync(Context.ConnectionId, ChatEndpoints.UserGroup((int)user["userId"]!));
+        }
+        await base.OnConnectedAsync();
     }
 
     /// <summary>
@@ -43,4 +46,9 @@ public class StubHub : Hub
         request["receivedAt"] = DateTime.UtcNow;
         _store.Insert("asotRequests", request, "asotRequestId");
     }
+
+    /// <summary>
+    /// A chat message the officer sends to one of their groups; the other members receive it.
+    /// </summary>
+    public Task SendMessage(JsonObject message) => ChatEndpoints.Post(_store, Clients, SignedInUser, message);
 }

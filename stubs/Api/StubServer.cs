@@ -39,6 +39,7 @@ public static class StubServer
         TemperatureLogEndpoints.Map(app, store);
         CustomReportEndpoints.Map(app, store);
         IdScanAndSosEndpoints.Map(app, store);
+        ChatEndpoints.Map(app, store);
         app.MapHub<StubHub>("/hub");
         ClockInOutEndpoints.Map(app, store);
         ShiftEndpoints.Map(app, store);
