@@ -62,6 +62,8 @@ public static class MauiProgram
 {
     public static MauiApp CreateMauiApp()
     {
+        RealmModuleInitializer.Initialize();
+
         var builder = MauiApp.CreateBuilder();
         builder.UseMauiApp<App>();
 

@@ -320,10 +320,6 @@ public partial class SiteMenuViewModel : ViewModelBase
         await MenuViewModel.SignOutUser(_userService, _oneSignalNotificationService, Site?.ClientSiteId ?? 0);
     }
 
-    #endregion
-
-    #region Commands of pages joined by later issues
-
     [RelayCommand]
     private Task VacationRequest() => NavigationService.PushAsync(new VacationRequestView());
 

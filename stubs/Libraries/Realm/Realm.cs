@@ -215,8 +215,6 @@ namespace Realms.Schema
     {
         private static readonly List<Type> Types = new();
 
-        public static IReadOnlyList<Type> DefaultTypes => Types;
-
         public static void AddDefaultTypes(IEnumerable<Type> types)
         {
             lock (Types)
