@@ -12,8 +12,18 @@ namespace OfficerReports.Tests;
 
 public class ReportTests
 {
-    private static string BlobText(AppDriver app, int entityId) =>
-        System.Text.Encoding.UTF8.GetString(Convert.FromBase64String((string)app.Records("blobs").Single(b => ((string)b["name"]).StartsWith($"2/{entityId}/"))["content"]));
+    private static string BlobText(AppDriver app, int entityType, int entityId) =>
+        System.Text.Encoding.UTF8.GetString(Convert.FromBase64String((string)app.Records("blobs").Single(b => ((string)b["name"]).StartsWith($"{entityType}/{entityId}/"))["content"]));
+
+    /// <summary>
+    /// The file recorded on the server for the report, with the content uploaded.
+    /// </summary>
+    private static void AssertFile(AppDriver app, System.Text.Json.Nodes.JsonObject report, int entityType, string name, string text)
+    {
+        var file = Assert.Single(app.Records("entityFiles"), f => (int)f["entityId"] == (int)report["reportId"] && (int)f["entityTypeId"] == entityType);
+        Assert.Equal(name, (string)file["entityFileName"]);
+        Assert.Equal(text, BlobText(app, entityType, (int)report["reportId"]));
+    }
 
     [Fact]
     public async Task ADailyActivityReportReachesTheServerWithItsFile()
@@ -35,10 +45,7 @@ public class ReportTests
         var saved = Assert.Single(app.Records("dailyActivityReports"));
         Assert.Equal(2, (int)saved["observationTypeId"]);
         Assert.Equal("Side gate found open at 02:10", (string)saved["observation"]);
-        var file = Assert.Single(app.Records("entityFiles"));
-        Assert.Equal((int)saved["reportId"], (int)file["entityId"]);
-        Assert.Equal("gate.txt", (string)file["entityFileName"]);
-        Assert.Equal("photo of the gate", BlobText(app, (int)saved["reportId"]));
+        AssertFile(app, saved, 2, "gate.txt", "photo of the gate");
         Assert.Contains(app.Phone.Alerts, a => a.Message == "Dar Submit Confirm");
         await app.AlertContaining("Daily Activity Report Submit Success");
     }
@@ -56,12 +63,14 @@ public class ReportTests
         Assert.Empty(app.Records("siteCheckReports"));
 
         report.Details = "All doors locked";
+        await app.AttachFile("doors.txt", "photo of the doors");
         await app.Tap(report.SubmitCommand);
         await app.Page<SiteMenuView>();
         var saved = Assert.Single(app.Records("siteCheckReports"));
         Assert.Equal("All doors locked", (string)saved["details"]);
         Assert.Equal(1, (int)saved["clientSiteId"]);
-        Assert.False((bool)saved["isAttachmentAdded"]);
+        Assert.True((bool)saved["isAttachmentAdded"]);
+        AssertFile(app, saved, 12, "doors.txt", "photo of the doors");
     }
 
     [Fact]
@@ -86,6 +95,7 @@ public class ReportTests
         Assert.Empty(app.Records("fieldInspections"));
 
         app.Phone.Geolocation.Location = new Location(51.5, -0.12);
+        await app.AttachFile("van.txt", "photo of the van", 1);
         await app.Tap(inspection.SubmitCommand);
         await app.Page<SiteMenuView>();
         var saved = Assert.Single(app.Records("fieldInspections"));
@@ -93,6 +103,8 @@ public class ReportTests
         Assert.False((bool)saved["isDarCompletedProperly"]);
         Assert.Null(saved["isCompanyVehicleGoodCondition"]);
         Assert.Equal(51.5m, (decimal)saved["createdLatitude"]);
+        AssertFile(app, saved, 3, "van.txt", "photo of the van");
+        Assert.Equal("Photos Of Vehicle", (string)app.Records("entityFiles").Single()["section"]);
     }
 
     [Fact]
@@ -106,12 +118,14 @@ public class ReportTests
 
         report.SelectedMaintenanceType = report.MaintenanceTypes[0];
         report.Details = "Lamp post 4 is out";
+        await app.AttachFile("lamp.txt", "photo of the lamp");
         await app.Tap(report.SubmitCommand);
 
         await app.Page<SiteMenuView>();
         var saved = Assert.Single(app.Records("maintenanceReports"));
         Assert.Equal(1, (int)saved["maintenanceTypeId"]);
         Assert.Equal("Lamp post 4 is out", (string)saved["details"]);
+        AssertFile(app, saved, 6, "lamp.txt", "photo of the lamp");
     }
 
     [Fact]
