@@ -124,26 +124,10 @@ public class PhoneHost
         SubscribeAlerts();
         SetPlatformEnabled(root);
 
+        // Pushed is not raised without a platform handler (the page itself sends Appearing); a page
+        // joins the stack as a child, and is enabled then so its own alerts are shown.
         if (root is NavigationPage navigation)
-        {
-            // Pushed is not raised without a platform handler; a page joins the stack as a child,
-            // and is enabled then so its own alerts are shown.
             navigation.ChildAdded += (_, e) => SetPlatformEnabled((VisualElement)e.Element);
-            navigation.Pushed += (_, e) =>
-            {
-                var stack = navigation.Navigation.NavigationStack;
-                if (stack.Count > 1)
-                    stack[^2].SendDisappearing();
-                SetPlatformEnabled(e.Page);
-                e.Page.SendAppearing();
-            };
-            navigation.Popped += (_, e) =>
-            {
-                e.Page.SendDisappearing();
-                navigation.CurrentPage.SendAppearing();
-            };
-            navigation.PoppedToRoot += (_, _) => navigation.CurrentPage.SendAppearing();
-        }
         CurrentPage.SendAppearing();
     }
 
