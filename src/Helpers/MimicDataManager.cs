@@ -1,3 +1,4 @@
+using System.Globalization;
 using Microsoft.Maui.Devices.Sensors;
 using OfficerReports.Models.Authentication;
 
@@ -32,14 +33,14 @@ public class MimicDataManager
                 return _mimicLocation;
             }
 
-            // double.Parse uses the current culture. If parsing fails the location stays null and
-            // is tried again on the next read.
+            // The coordinates are written with a dot, whatever the phone's culture. If parsing fails
+            // the location stays null and is tried again on the next read.
             try
             {
                 _mimicLocation = new Location
                 {
-                    Latitude = double.Parse(MimicData.MimicLatitude),
-                    Longitude = double.Parse(MimicData.MimicLongitude),
+                    Latitude = double.Parse(MimicData.MimicLatitude, CultureInfo.InvariantCulture),
+                    Longitude = double.Parse(MimicData.MimicLongitude, CultureInfo.InvariantCulture),
                     Accuracy = 1.0,
                 };
             }

@@ -200,17 +200,20 @@ public abstract partial class ReportViewModelBase : ViewModelBase
             CacheFilesLocally(directoriesToSubmit, response,
                 (int?)response.Data.reportId ?? (int?)response.Data.entityId);
 
-            // The page is popped here as well as in OnSubmitCompleted, which pops again whenever
-            // the response is not null.
+            // The report was sent, so its form is cleared and the page closed here with the upload
+            // failure message; IgnoreResponse keeps OnSubmitCompleted from doing it again.
+            Clear();
             await NavigationService.PopAsync(true);
             await DialogService.ShowMessageAsync(AppResource.Alert, AppResource.File_Upload_Failed_Message);
+            response.IgnoreResponse = true;
             return response;
         }
         catch (Exception ex)
         {
-            // On any exception the error is only logged, and the response is returned as far as it
-            // got, which can be null; OnSubmitCompleted then clears the form and stops.
+            // The error is logged and passed on to CallApi, which tells the officer; the form is
+            // kept to be sent again.
             _logger.LogError(ex, "Error while submitting report");
+            throw;
         }
 
         return response!;
@@ -249,11 +252,11 @@ public abstract partial class ReportViewModelBase : ViewModelBase
     /// </summary>
     private async void OnSubmitCompleted(ApiResponse response)
     {
-        // The form is cleared before the null check, so even a failed submit empties it.
-        Clear();
-
+        // A submit that answered nothing keeps the form.
         if (response == null)
             return;
+
+        Clear();
 
         await NavigationService.PopAsync(true);
         if (SuccessMessage != null)

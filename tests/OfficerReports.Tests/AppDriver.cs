@@ -132,6 +132,11 @@ public sealed class AppDriver : IAsyncDisposable
         return path;
     }
 
+    /// <summary>
+    /// Stops the stub back end: the phone is online but cannot reach it.
+    /// </summary>
+    public Task StopServer() => _server.StopAsync(new CancellationTokenSource(TimeSpan.FromSeconds(2)).Token);
+
     public async ValueTask DisposeAsync()
     {
         // Open hub connections do not hold the next test up.

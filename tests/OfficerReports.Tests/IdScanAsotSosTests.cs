@@ -1,4 +1,7 @@
+using System.Globalization;
+using System.Text.Json.Nodes;
 using Microsoft.Maui.Devices.Sensors;
+using Microsoft.Maui.Handlers;
 using OfficerReports.Models.SosAlert;
 using OfficerReports.Services.Asot;
 using OfficerReports.ViewModels;
@@ -35,6 +38,54 @@ public class IdScanAsotSosTests
         Assert.Equal(Base64("back"), (string)sent["backOrSecondImageBase64"]);
         Assert.Equal(Base64("face"), (string)sent["faceImageBase64"]);
         Assert.Equal("Bearer <ID_SCAN_SECRET_KEY>", (string)sent["authorization"]);
+    }
+
+    [Fact]
+    public async Task AnIdScanTheServiceCannotBeReachedForIsReportedToTheOfficer()
+    {
+        await using var app = await AppDriver.Start();
+        var siteMenu = await SiteTests.OpenSite(app);
+        await app.Tap(siteMenu.IdScanCommand);
+        var scan = await app.ViewModel<IdScanViewModel>();
+        foreach (var file in new[] { "front", "back", "face" })
+            await app.AttachFile(file + ".jpg", file);
+        await app.StopServer();
+
+        await app.Tap(scan.SubmitCommand);
+
+        await app.AlertContaining("Something went wrong");
+    }
+
+    /// <summary>
+    /// The platform's part of a scroll view: it counts the measures asked of it.
+    /// </summary>
+    private class MeasureCountingHandler : ViewHandler<IScrollView, object>
+    {
+        public int Measures;
+
+        public MeasureCountingHandler() : base(new PropertyMapper<IScrollView, MeasureCountingHandler>(),
+            new CommandMapper<IScrollView, MeasureCountingHandler> { [nameof(IView.InvalidateMeasure)] = (h, _, _) => h.Measures++ })
+        {
+        }
+
+        protected override object CreatePlatformView() => new();
+    }
+
+    [Fact]
+    public async Task TheIdScanPageStopsMeasuringOnceLeft()
+    {
+        await using var app = await AppDriver.Start();
+        var siteMenu = await SiteTests.OpenSite(app);
+        await app.Tap(siteMenu.IdScanCommand);
+        var handler = new MeasureCountingHandler();
+        (await app.Page<Views.IdScan.IdScanView>()).FindByName<ScrollView>("mainScrollView").Handler = handler;
+        await AppDriver.Until(() => handler.Measures > 1, "the page to measure");
+
+        await app.CurrentPage.Navigation.PopAsync();
+        await app.Page<Views.SiteMenuView>();
+        var left = handler.Measures;
+        await Task.Delay(2500);
+        Assert.Equal(left, handler.Measures);
     }
 
     [Fact]
@@ -83,6 +134,31 @@ public class IdScanAsotSosTests
         Assert.Equal(1, (int)alert["clientSiteId"]);
         Assert.Equal(51.5, (double)alert["latitude"]);
         Assert.Equal(-0.12, (double)alert["longitude"]);
+    }
+
+    [Fact]
+    public async Task AnSosAlertCarriesTheAccountsMimicPositionInACommaDecimalCulture()
+    {
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            await using var app = await AppDriver.Start();
+            lock (app.Store.Sync)
+                app.Store["users"].Single(u => (int)u["userId"] == 1)["mimicData"] = new JsonObject { ["mimicLatitude"] = "48.137", ["mimicLongitude"] = "11.575" };
+            var siteMenu = await SiteTests.OpenSite(app);
+
+            await app.Tap(siteMenu.SosAlertCommand);
+
+            await app.AlertContaining("SOS alert sent");
+            var alert = Assert.Single(app.Records("sosAlerts"));
+            Assert.Equal(48.137, (double)alert["latitude"]);
+            Assert.Equal(11.575, (double)alert["longitude"]);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]

@@ -69,11 +69,13 @@ public class LoneWorkerSafetyCheckTests
         await AppDriver.Until(() => popup.FindByName<Label>("timeLabel").Text?.StartsWith("Countdown: ") == true, "the countdown");
         await CheckIn(app, popup, logId);
         await AppDriver.Until(() => Popups().Count == 0, "the popup to close");
-        Assert.Empty(app.Records("watchdogLateAlerts"));
+        // A second tap as the popup goes answers nothing more.
+        ((Layout)popup.Content).Children.OfType<Button>().Single().SendClicked();
 
         var logs = await OpenLogs(app, siteMenu);
         Assert.Equal(3, logs.Count);
         Assert.Equal(2, logs.Count(l => l.HasCheckedIn));
+        Assert.Empty(app.Records("watchdogLateAlerts"));
     }
 
     [Fact]
@@ -116,6 +118,26 @@ public class LoneWorkerSafetyCheckTests
 
         await AppDriver.Until(() => app.Records("watchdogLateAlerts").Any(a => (string)a["via"] == "hub"), "the late alert over the hub");
         await AppDriver.Until(() => !realm.All<WatchdogDto>().Any(), "the sent alert to leave Realm");
+    }
+
+    [Fact]
+    public async Task WithTheServerUnreachableALateAlertIsKeptAndACheckInStillClosesThePopup()
+    {
+        await using var app = await AppDriver.Start();
+        await SiteTests.OpenSite(app);
+        var signalR = app.Phone.Services.GetRequiredService<ISignalRClient>();
+        await AppDriver.Until(() => signalR.IsConnected, "the hub connection");
+        await app.StopServer();
+
+        var (logId, _, _) = Push(app, 1);
+        var realm = Helpers.RealmService.GetRealm();
+        await AppDriver.Until(() => realm.All<WatchdogDto>().Any(), "the late alert kept in Realm");
+        Assert.Equal(logId, realm.All<WatchdogDto>().Single().WatchdogLogId);
+        await AppDriver.Until(() => Popups().Count == 0, "the popup to close");
+
+        Push(app, 30);
+        ((Layout)Assert.Single(Popups()).Content).Children.OfType<Button>().Single().SendClicked();
+        await AppDriver.Until(() => Popups().Count == 0, "the popup to close");
     }
 
     [Fact]

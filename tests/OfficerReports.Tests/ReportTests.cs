@@ -129,6 +129,44 @@ public class ReportTests
     }
 
     [Fact]
+    public async Task AReportWhoseFileCannotBeUploadedIsSentAndItsFileKeptForLater()
+    {
+        await using var app = await AppDriver.Start();
+        var siteMenu = await SiteTests.OpenSite(app);
+        await app.Tap(siteMenu.SiteCheckReportCommand);
+        var report = await app.ViewModel<SiteCheckReportViewModel>();
+
+        report.Details = "Fence checked";
+        await app.AttachFile("fence.txt", "photo of the fence");
+        File.Delete(report.Files.Single().FullPath);
+        await app.Tap(report.SubmitCommand);
+
+        await app.AlertContaining("its files could not be uploaded");
+        await Task.Delay(200);
+        var saved = Assert.Single(app.Records("siteCheckReports"));
+        Assert.Equal((int)saved["reportId"], Helpers.RealmService.GetRealm().All<FileInfoDto>().Single().EntityId);
+        Assert.IsType<SiteMenuView>(app.CurrentPage);
+        Assert.DoesNotContain(app.Phone.Alerts, a => a.Title == "Success");
+    }
+
+    [Fact]
+    public async Task AReportTheServerCannotBeReachedForIsKeptOnItsPage()
+    {
+        await using var app = await AppDriver.Start();
+        var siteMenu = await SiteTests.OpenSite(app);
+        await app.Tap(siteMenu.SiteCheckReportCommand);
+        var report = await app.ViewModel<SiteCheckReportViewModel>();
+        await app.StopServer();
+
+        report.Details = "Back door open";
+        await app.Tap(report.SubmitCommand);
+
+        await app.AlertContaining("Something went wrong");
+        Assert.Equal("Back door open", report.Details);
+        Assert.Same(report, app.CurrentPage.BindingContext);
+    }
+
+    [Fact]
     public async Task AReportMadeOfflineIsKeptThroughARestartAndSentOnceOnline()
     {
         await using var app = await AppDriver.Start();

@@ -30,7 +30,7 @@ public class ApiResponse
     public Guid CachedDataId { get; set; }
 
     /// <summary>
-    /// Set when nothing was sent and the caller has nothing to show.
+    /// Set when the caller has nothing to show: nothing was sent, or the outcome was shown already.
     /// </summary>
     [JsonIgnore]
     public bool IgnoreResponse { get; set; }

@@ -41,6 +41,6 @@ public class ShiftModel : ApiData
     public bool IsPublished { get; set; }
     public bool IsTemplateGenerated { get; set; }
     public bool IsInMemory { get; set; }
-    public Guid ShiftUniqId => Guid.NewGuid();
+    public Guid ShiftUniqId { get; } = Guid.NewGuid();
     public bool IsOfficerOnVacation { get; set; }
 }

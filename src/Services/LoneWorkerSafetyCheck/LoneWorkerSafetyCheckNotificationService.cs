@@ -44,8 +44,8 @@ public class LoneWorkerSafetyCheckNotificationService : ILoneWorkerSafetyCheckNo
     /// <param name="settings"> To set lone worker safety settings </param>
     public void Init(ISignalRClient signalRClient, LoneWorkerSafetyCheckMobileSettings settings)
     {
-        // Only the first Init with enabled settings takes effect; later calls are ignored even if
-        // their settings differ.
+        // Only the first Init with enabled settings takes effect until Destroy; later calls are
+        // ignored even if their settings differ.
         if (_isSubscribed)
         {
             return;
@@ -106,7 +106,8 @@ public class LoneWorkerSafetyCheckNotificationService : ILoneWorkerSafetyCheckNo
     /// </summary>
     public void Destroy()
     {
-        // _isSubscribed stays set, so a later Init returns early and keeps this client.
+        // A later Init takes its client and settings again.
+        _isSubscribed = false;
         _signalRClient?.Disconnect();
     }
     
@@ -139,13 +140,21 @@ public class LoneWorkerSafetyCheckNotificationService : ILoneWorkerSafetyCheckNo
     /// </param>
     public async void SendLateAlert(int loneWorkerSafetyCheckLogId, int customerId)
     {
-        await _apiClient.Post<ApiRequest, ApiResponse>(
-            "Watchdog/LateWatchdogLog", new LateLoneWorkerSafetyCheckRequest
-            {
-                CustomerId = customerId,
-                WatchdogLogId = loneWorkerSafetyCheckLogId,
-                IsCheckedIn = false
-            });
+        try
+        {
+            await _apiClient.Post<ApiRequest, ApiResponse>(
+                "Watchdog/LateWatchdogLog", new LateLoneWorkerSafetyCheckRequest
+                {
+                    CustomerId = customerId,
+                    WatchdogLogId = loneWorkerSafetyCheckLogId,
+                    IsCheckedIn = false
+                });
+        }
+        catch (Exception)
+        {
+            // The server could not be reached over HTTP: the alert still goes over SignalR, or is
+            // kept below to be sent later.
+        }
 
         var lateLoneWorkerSafetyCheckMessage = new WatchdogRequest
         {

@@ -92,16 +92,24 @@ public class IdScanViewModel : ViewModelBase
                 trackString = string.Empty,
                 ssn = string.Empty
             };
-            await PostToIdScan(scan);
+            try
+            {
+                await PostToIdScan(scan);
+            }
+            catch (Exception)
+            {
+                // The verification service could not be reached: say so instead of ending the app.
+                await DialogService.ShowMessageAsync(AppResource.Error, AppResource.Something_Went_Wrong);
+            }
         }   
     }
 
     private async Task PostToIdScan(IdScan scan)
     {
-        var client = new HttpClient();
+        using var client = new HttpClient();
         client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", "<ID_SCAN_SECRET_KEY>");
         var jsonContext = JsonConvert.SerializeObject(scan);
-        await client.PostAsync(new Uri(Constants.AppConstants.IdScanUrl).ToString(), new StringContent(jsonContext, Encoding.UTF8, "application/json"));
+        using var response = await client.PostAsync(new Uri(Constants.AppConstants.IdScanUrl).ToString(), new StringContent(jsonContext, Encoding.UTF8, "application/json"));
     }
 }
 

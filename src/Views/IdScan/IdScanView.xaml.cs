@@ -4,10 +4,27 @@ namespace OfficerReports.Views.IdScan;
 
 public partial class IdScanView
 {
+    private PeriodicTimer _timer;
+
     public IdScanView()
     {
         InitializeComponent();
         InvalidateScrollviewMeasure();
+    }
+
+    protected override void OnAppearing()
+    {
+        base.OnAppearing();
+        // The page shows again after another page or the app was in front of it.
+        if (_timer == null)
+            InvalidateScrollviewMeasure();
+    }
+
+    protected override void OnDisappearing()
+    {
+        base.OnDisappearing();
+        _timer?.Dispose();
+        _timer = null;
     }
 
     /// <summary>
@@ -16,8 +33,8 @@ public partial class IdScanView
     /// </summary>
     private async void InvalidateScrollviewMeasure()
     {
-        var timer = new PeriodicTimer(TimeSpan.FromSeconds(1));
-        // The timer is never disposed, so this loop runs until the process ends.
+        var timer = _timer = new PeriodicTimer(TimeSpan.FromSeconds(1));
+        // The timer is disposed when the page disappears, which ends this loop.
         while (await timer.WaitForNextTickAsync())
         {
             mainScrollView.InvalidateMeasure();

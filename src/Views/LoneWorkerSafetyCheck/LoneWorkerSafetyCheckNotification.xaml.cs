@@ -56,12 +56,12 @@ public partial class LoneWorkerSafetyCheckNotification : Popup
             {
                 timeLabel.Text = $"Countdown: {_timer}";
             });
-            _timer--;
             await Task.Delay(TimeSpan.FromSeconds(1));
+            _timer--;
         }
 
-        // The loop stops either at zero or on check-in. CheckIn sets both _checkedIn and _timer to
-        // 0, so only a countdown that ran out with no check-in sends the alert here.
+        // The loop stops either at zero or on check-in. CheckIn sets _checkedIn, so only a countdown
+        // that ran out with no check-in sends the alert here.
         if (_timer > 0 || _checkedIn) return;
 
         _loneWorkerSafetyCheckNotificationService.SendLateAlert(_loneWorkerSafetyCheckLogId, _customerId);
@@ -70,9 +70,13 @@ public partial class LoneWorkerSafetyCheckNotification : Popup
 
     private async void CheckIn(object sender, EventArgs e)
     {
+            // A second tap, or a tap once the popup is closing, has nothing left to answer.
+            if (_checkedIn || _closing)
+                return;
+
             _checkedIn = true;
-            // _timer is decremented before the one-second delay. Once the label shows "Countdown:
-            // 1", _timer is already 0, so a tap during that last second counts as late.
+            // _timer is decremented after each second has passed: a tap while the label still
+            // shows "Countdown: 1" is in time.
             if (_timer == 0) // user checked out too late
             {
                 _loneWorkerSafetyCheckNotificationService.SendLateAlert(_loneWorkerSafetyCheckLogId, _customerId);
@@ -82,7 +86,15 @@ public partial class LoneWorkerSafetyCheckNotification : Popup
                 // Zeroing the timer and setting _checkedIn together end the countdown loop without
                 // an alert.
                 _timer = 0;
-                await _loneWorkerSafetyCheckNotificationService.UpdateLoneWorkerSafetyCheckLog(_loneWorkerSafetyCheckLogId);
+                try
+                {
+                    await _loneWorkerSafetyCheckNotificationService.UpdateLoneWorkerSafetyCheckLog(_loneWorkerSafetyCheckLogId);
+                }
+                catch (Exception error)
+                {
+                    // The server could not be reached: the popup still closes instead of the app.
+                    _logger.LogError(error, "Error checking in to lone worker safety check");
+                }
             }
 
             await CloseInternal();
@@ -90,8 +102,8 @@ public partial class LoneWorkerSafetyCheckNotification : Popup
 
     private async Task CloseInternal()
     {
-        // The flag is checked and set under the lock so only one caller at a time reaches
-        // CloseAsync. The finally block clears it again.
+        // The flag is checked and set under the lock so only one caller ever reaches CloseAsync;
+        // it is cleared again only when closing failed.
         lock (_syncRoot)
         {
             if (_closing)
@@ -109,9 +121,6 @@ public partial class LoneWorkerSafetyCheckNotification : Popup
         catch (Exception error)
         {
             _logger.LogError(error, "Error closing lone worker safety check");
-        }
-        finally
-        {
             lock (_syncRoot)
             {
                 _closing = false;

@@ -56,9 +56,9 @@ public partial class TourTrackerView : ContentPageBase
     }
 
     private void StopFlashingAnimation() {
-        // Clearing the flag makes the repeat callback return false, so the loop ends once the
-        // running cycle finishes.
+        // Clearing the flag makes the repeat callback return false, and aborting the icon's
+        // animation ends the running cycle at once.
         _isFlashing = false;
-        this.AbortAnimation("FlashingAnimation");
+        NfcIcon.AbortAnimation("FlashingAnimation");
     }
 }
