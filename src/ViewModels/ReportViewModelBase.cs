@@ -215,8 +215,6 @@ public abstract partial class ReportViewModelBase : ViewModelBase
             _logger.LogError(ex, "Error while submitting report");
             throw;
         }
-
-        return response!;
     }
 
     private void CacheFilesLocally(IList<BlobFilesDirectoryInfo> directoriesToSubmit, ApiResponse response,

@@ -140,7 +140,7 @@ public sealed class AppDriver : IAsyncDisposable
     public async ValueTask DisposeAsync()
     {
         // Open hub connections do not hold the next test up.
-        await _server.StopAsync(new CancellationTokenSource(TimeSpan.FromSeconds(2)).Token);
+        await StopServer();
         await _server.DisposeAsync().AsTask().WaitAsync(TimeSpan.FromSeconds(10));
     }
 

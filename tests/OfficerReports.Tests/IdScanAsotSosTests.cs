@@ -14,17 +14,20 @@ public class IdScanAsotSosTests
     private static string Base64(string text) => Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(text));
 
     /// <summary>
-    /// Opens the ID scan of site 1, attaches a file of each given text and submits.
+    /// Opens the ID scan of site 1 and attaches a file of each given text.
     /// </summary>
-    private static async Task SubmitIdScan(AppDriver app, params string[] files)
+    private static async Task<IdScanViewModel> OpenIdScan(AppDriver app, params string[] files)
     {
         var siteMenu = await SiteTests.OpenSite(app);
         await app.Tap(siteMenu.IdScanCommand);
         var scan = await app.ViewModel<IdScanViewModel>();
         foreach (var file in files)
             await app.AttachFile(file + ".jpg", file);
-        await app.Tap(scan.SubmitCommand);
+        return scan;
     }
+
+    private static async Task SubmitIdScan(AppDriver app, params string[] files) =>
+        await app.Tap((await OpenIdScan(app, files)).SubmitCommand);
 
     [Fact]
     public async Task AnIdScanWithThreeFilesReachesTheVerificationService()
@@ -44,11 +47,7 @@ public class IdScanAsotSosTests
     public async Task AnIdScanTheServiceCannotBeReachedForIsReportedToTheOfficer()
     {
         await using var app = await AppDriver.Start();
-        var siteMenu = await SiteTests.OpenSite(app);
-        await app.Tap(siteMenu.IdScanCommand);
-        var scan = await app.ViewModel<IdScanViewModel>();
-        foreach (var file in new[] { "front", "back", "face" })
-            await app.AttachFile(file + ".jpg", file);
+        var scan = await OpenIdScan(app, "front", "back", "face");
         await app.StopServer();
 
         await app.Tap(scan.SubmitCommand);

@@ -35,9 +35,12 @@ public class LoneWorkerSafetyCheckTests
         return logs.LoneWorkerSafetyCheckLogs.ToList();
     }
 
+    private static void TapCheckIn(LoneWorkerSafetyCheckNotification popup) =>
+        ((Layout)popup.Content).Children.OfType<Button>().Single().SendClicked();
+
     private static async Task CheckIn(AppDriver app, LoneWorkerSafetyCheckNotification popup, int logId)
     {
-        ((Layout)popup.Content).Children.OfType<Button>().Single().SendClicked();
+        TapCheckIn(popup);
         await AppDriver.Until(() => app.Records("watchdogLogs").Any(l => (int)l["watchdogLogId"] == logId && (bool)l["hasCheckedIn"]), "the check-in");
     }
 
@@ -70,7 +73,7 @@ public class LoneWorkerSafetyCheckTests
         await CheckIn(app, popup, logId);
         await AppDriver.Until(() => Popups().Count == 0, "the popup to close");
         // A second tap as the popup goes answers nothing more.
-        ((Layout)popup.Content).Children.OfType<Button>().Single().SendClicked();
+        TapCheckIn(popup);
 
         var logs = await OpenLogs(app, siteMenu);
         Assert.Equal(3, logs.Count);
@@ -136,7 +139,7 @@ public class LoneWorkerSafetyCheckTests
         await AppDriver.Until(() => Popups().Count == 0, "the popup to close");
 
         Push(app, 30);
-        ((Layout)Assert.Single(Popups()).Content).Children.OfType<Button>().Single().SendClicked();
+        TapCheckIn(Assert.Single(Popups()));
         await AppDriver.Until(() => Popups().Count == 0, "the popup to close");
     }
 
