@@ -65,12 +65,12 @@ public static class Utility
     /// <param name="maxExponentialRetries">The maximum number of retries with exponential backoff.</param>
     /// <param name="fixedMillisecondsIncrementAfter">The fixed increment in milliseconds after exponential backoff is exceeded.</param>
     /// <param name="logger">An optional logger.</param>
-    public static async Task<T> RetryWithExponentialBackoffAndResult<T>(Func<Task<(bool ShouldRetry, T)>> retryConditionWithResult, int millisecondsSeed, int maxRetryCount, int retryCountInitialValue = 1, int maxExponentialRetries = 0, int fixedMillisecondsIncrementAfter = 0, ILogger? logger = null)
+    public static async Task<T> RetryWithExponentialBackoffAndResult<T>(Func<Task<(bool IsExpectedResult, T)>> retryConditionWithResult, int millisecondsSeed, int maxRetryCount, int retryCountInitialValue = 1, int maxExponentialRetries = 0, int fixedMillisecondsIncrementAfter = 0, ILogger? logger = null)
     {
-        var (shouldRetry, retryResult) = await retryConditionWithResult();
-        // ShouldRetry true ends the loop, false runs another attempt. The operation runs once
+        var (isExpectedResult, retryResult) = await retryConditionWithResult();
+        // IsExpectedResult true ends the loop, false runs another attempt. The operation runs once
         // before any delay, and its exceptions propagate.
-        while (!shouldRetry)
+        while (!isExpectedResult)
         {
             if (retryCountInitialValue > maxRetryCount)
             {
@@ -83,7 +83,7 @@ public static class Utility
             logger?.LogInformation($"Retrying with exponential backoff for : retryCount {retryCountInitialValue}, delay: {millisecondsDelay} milliseconds");
             await Task.Delay(millisecondsDelay);
             retryCountInitialValue++;
-            (shouldRetry , retryResult) = await retryConditionWithResult();
+            (isExpectedResult , retryResult) = await retryConditionWithResult();
         }
 
         // After the last attempt, the latest result is returned whether or not it was accepted.

@@ -70,7 +70,7 @@ public class CheckInOutTests
         await AppDriver.Until(() => list.VisitorCheckOutRecords?.Count == 2, "the two visitors");
         Assert.Equal(new[] { "Ann Lee", "Tom Fox" }, list.VisitorCheckOutRecords.Select(v => v.VisitorName));
 
-        await app.Tap(page.Model.SelectTruckCheckOutLogCommand, list.VisitorCheckOutRecords[1]);
+        await app.Tap(page.Model.SelectVisitorCheckOutLogCommand, list.VisitorCheckOutRecords[1]);
         var detail = await app.ViewModel<VisitorCheckOutDetailViewModel>();
         Assert.Equal("Dock office", detail.VisitorCheckOutDetail.Destination);
         detail.NoteExit = "Left by the north gate";

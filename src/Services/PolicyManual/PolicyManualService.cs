@@ -24,7 +24,7 @@ namespace OfficerReports.Services.PolicyManual
 			// The cast throws InvalidCastException unless the parsed data is really a
 			// List<PolicyManual>.
 			var data = (List<PolicyManual>)response.GetApiDataList<PolicyManual>();
-			response.ProcessedData = ConvertToHeirarchicalData(data);
+			response.ProcessedData = ConvertToHierarchicalData(data);
 
 			return response;
         }
@@ -35,7 +35,7 @@ namespace OfficerReports.Services.PolicyManual
         /// </summary>
         /// <param name="data">The flat list of policy manual data to organize</param>
         /// <returns>List of policy manual groups organized by main category</returns>
-        private List<PolicyManualGroup> ConvertToHeirarchicalData(List<PolicyManual> data)
+        private List<PolicyManualGroup> ConvertToHierarchicalData(List<PolicyManual> data)
         {
             var dic = new Dictionary<string, PolicyManualGroup>();
             PolicyManualGroup policyManualGroup = null;

@@ -60,7 +60,7 @@ public class UserService : ApiBaseService, IUserService
         {
             if (CanCallApi())
             {
-                response = await ApiClient.Post<SingOutLog, ApiResponse>("Account/SignOutLog", new SingOutLog
+                response = await ApiClient.Post<SignOutLog, ApiResponse>("Account/SignOutLog", new SignOutLog
                 {
                     ClientSiteId = clientSiteId,
                     DeviceType = DeviceInfo.Platform.ToString()

@@ -66,11 +66,8 @@ public partial class VisitorCheckOutViewModel : ViewModelBase
 
     #region Commands
 
-    /// <summary>
-    /// Named as the page's card binds it.
-    /// </summary>
     [RelayCommand]
-    private Task SelectTruckCheckOutLog(VisitorCheckOutRecord record) =>
+    private Task SelectVisitorCheckOutLog(VisitorCheckOutRecord record) =>
         NavigationService.PushAsync(new VisitorCheckOutDetailView(record));
 
     #endregion

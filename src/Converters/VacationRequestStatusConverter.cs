@@ -6,7 +6,7 @@ namespace OfficerReports.Converters;
 /// A vacation request's status id to the style of its status badge in App.xaml: 1 pending,
 /// 2 approved, 3 rejected, 4 withdrawn.
 /// </summary>
-public class VaacationRequestStatusConverter : IValueConverter
+public class VacationRequestStatusConverter : IValueConverter
 {
     public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
     {
