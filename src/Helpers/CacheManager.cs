@@ -21,8 +21,8 @@ public static class CacheManager
     {
         var k = KeyInternal(key);
 
-        var obj = Preferences.Get(k, string.Empty);
-        var keyValuePairs = JsonConvert.DeserializeObject<IDictionary<string, string>>(obj) ?? new Dictionary<string, string>();
+        var json = Preferences.Get(k, string.Empty);
+        var keyValuePairs = JsonConvert.DeserializeObject<IDictionary<string, string>>(json) ?? new Dictionary<string, string>();
 
         keyValuePairs[field] = JsonConvert.SerializeObject(value);
 
@@ -59,8 +59,8 @@ public static class CacheManager
     {
         var k = KeyInternal(key);
 
-        var obj = Preferences.Get(k, string.Empty);
-        var keyValuePairs = JsonConvert.DeserializeObject<IDictionary<string, string>>(obj) ?? new Dictionary<string, string>();
+        var json = Preferences.Get(k, string.Empty);
+        var keyValuePairs = JsonConvert.DeserializeObject<IDictionary<string, string>>(json) ?? new Dictionary<string, string>();
 
         // Returns the field's JSON text as SetValue wrote it. A missing key or field gives an
         // empty string.
@@ -71,8 +71,8 @@ public static class CacheManager
     {
         var k = KeyInternal(key);
 
-        var obj = Preferences.Get(k, string.Empty);
-        var keyValuePairs = JsonConvert.DeserializeObject<IDictionary<string, string>>(obj) ?? new Dictionary<string, string>();
+        var json = Preferences.Get(k, string.Empty);
+        var keyValuePairs = JsonConvert.DeserializeObject<IDictionary<string, string>>(json) ?? new Dictionary<string, string>();
         keyValuePairs.Remove(field);
 
         Preferences.Set(k, JsonConvert.SerializeObject(keyValuePairs));
@@ -82,10 +82,8 @@ public static class CacheManager
     {
         var k = KeyInternal(key);
 
-        var obj = Preferences.Get(k, string.Empty);
-        var keyValuePairs = JsonConvert.DeserializeObject<IDictionary<string, string>>(obj) ?? new Dictionary<string, string>();
-
-        return keyValuePairs;
+        var json = Preferences.Get(k, string.Empty);
+        return JsonConvert.DeserializeObject<IDictionary<string, string>>(json) ?? new Dictionary<string, string>();
     }
 
     public static void ClearData(string key)

@@ -83,14 +83,14 @@ public class LoneWorkerSafetyCheckNotificationService : ILoneWorkerSafetyCheckNo
 
         // Fields are bound at runtime by these exact names; a value that cannot convert throws to
         // the caller, and nothing is cached.
-        dynamic processedData = response.Data!;
+        dynamic data = response.Data!;
 
-        if (processedData != null)
+        if (data != null)
         {
             var watchdogSettings = new LoneWorkerSafetyCheckMobileSettings();
-            watchdogSettings.AlertIssueInterval = (int)processedData.alertIssueInterval;
-            watchdogSettings.IsEnabled = processedData.isEnabled;
-            watchdogSettings.AllowedResponseTime = processedData.allowedResponseTime;
+            watchdogSettings.AlertIssueInterval = (int)data.alertIssueInterval;
+            watchdogSettings.IsEnabled = data.isEnabled;
+            watchdogSettings.AllowedResponseTime = data.allowedResponseTime;
             result = watchdogSettings;
             result.UpdateNextAlertTime();
         }

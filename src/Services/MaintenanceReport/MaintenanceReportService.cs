@@ -17,12 +17,12 @@ public class MaintenanceReportService : ApiBaseService, IMaintenanceReportServic
     {
         // Maintenance types come only from cached master data, never from the API, so the response
         // is always marked cached with status 200.
-        var res = (MasterData) GetCachedApiData<MasterDataDto>();
+        var masterData = (MasterData) GetCachedApiData<MasterDataDto>();
         var response = new ApiResponse { IsCached = true, Status = true, StatusCode = 200 };
 
-        if (res is { MaintenanceType: not null })
+        if (masterData is { MaintenanceType: not null })
         {
-            response.ProcessedData = res.MaintenanceType;
+            response.ProcessedData = masterData.MaintenanceType;
         }
         else
         {

@@ -123,16 +123,14 @@ namespace OfficerReports.ViewModels.TagManager
             // hold the new scan while StopTagInformation keeps its previous value.
             try
             {
-                var nowLocal = DateTime.Now;
                 // "G" formats the local time in the current culture, so the text differs between
                 // devices.
-                ReadAt = nowLocal.ToString("G");
+                ReadAt = DateTime.Now.ToString("G");
                 // Only the first NDEF record is read. Its message must be JSON that matches
                 // StopTagInformation, as written by TagWriterViewModel.
-                var nFCNdefRecord = tagInfo.Records[0];
+                var firstRecord = tagInfo.Records[0];
                 TagId = tagInfo.SerialNumber;
-                var readValue = nFCNdefRecord.Message;
-                StopTagInformation = JsonConvert.DeserializeObject<StopTagInformation>(readValue);
+                StopTagInformation = JsonConvert.DeserializeObject<StopTagInformation>(firstRecord.Message);
             }
             catch (Exception ex)
             {

@@ -20,8 +20,8 @@ public partial class SchedulerView : ContentPageBase
     private void SfScheduler_Tapped(object sender, SchedulerTappedEventArgs e)
     {
         // Only the first tapped appointment is shown. A tap on empty space has none.
-        var elem = e.Appointments?.AsEnumerable().FirstOrDefault();
-        if (elem == null)
+        var appointment = e.Appointments?.FirstOrDefault();
+        if (appointment == null)
             return;
 
         if (BindingContext is not SchedulerViewModel vm)
@@ -29,7 +29,7 @@ public partial class SchedulerView : ContentPageBase
 
         // The tapped item is matched back to the view model by SurrogateId, the Id the scheduler
         // mapping uses. If the item is not a Schedule, the id is null and nothing matches.
-        int? surrogateId = (elem as Schedule)?.SurrogateId;
+        int? surrogateId = (appointment as Schedule)?.SurrogateId;
 
         var schedule = vm.Schedules.FirstOrDefault(s => 
             s.SurrogateId == surrogateId);
@@ -43,9 +43,9 @@ public partial class SchedulerView : ContentPageBase
         if (schedule.OfficerList != null && schedule.OfficerList.Count > 0)
         {
             body += $"\n\n{AppResource.Officers}:\n";
-            foreach (var i in schedule.OfficerList)
+            foreach (var officer in schedule.OfficerList)
             {   
-                body += $"{i.UserName} | ";
+                body += $"{officer.UserName} | ";
             }
 
             // Strips the trailing " | " left after the last officer, so "A | B | " becomes "A |
