@@ -17,7 +17,7 @@ public class RequiredValidationBehavior : EntryValidationBehavior
 
             var message = ValidationMessage;
             if (message.Contains("{0}")) {
-                var entity = $"{AppResource.Value}";
+                var entity = AppResource.Value;
                 // Same label order as the number check: Title, then Placeholder, then
                 // AppResource.Value.
                 entity = !string.IsNullOrWhiteSpace(BindableObject.Title) ? BindableObject.Title :

@@ -61,8 +61,7 @@ public class ProgressBarHandler : IProgressBarHandler
             _progressBar.ProgressTo(progress, 100, Easing.Linear);
             // Convert.ToInt32 rounds to the nearest value, with ties going to even. So 0.456 shows
             // "(46%)" and 0.125 shows "(12%)".
-            var value = Convert.ToInt32(progress * 100);
-            _progressPopup.Percentage = $"({value}%)";
+            _progressPopup.Percentage = $"({Convert.ToInt32(progress * 100)}%)";
         }
     }
 

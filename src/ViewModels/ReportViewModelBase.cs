@@ -148,8 +148,7 @@ public abstract partial class ReportViewModelBase : ViewModelBase
         // With a null or empty confirmation message the report is submitted without asking.
         if (!string.IsNullOrEmpty(ConfirmSubmitMessage))
         {
-            var isConfirmed = await DialogService.Confirm(ConfirmSubmitMessage);
-            if (!isConfirmed)
+            if (!await DialogService.Confirm(ConfirmSubmitMessage))
             {
                 return;
             }

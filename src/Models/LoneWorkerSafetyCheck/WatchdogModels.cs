@@ -29,14 +29,12 @@ namespace OfficerReports.Models.LoneWorkerSafetyCheck
         /// </summary>
         public override RealmObject ToRealmObject()
         {
-            var realmObject = new WatchdogDto
+            return new WatchdogDto
             {
                 CustomerId = this.CustomerId,
                 WatchdogLogId = this.WatchdogLogId,
                 IsCheckedIn = this.IsCheckedIn,
             };
-
-            return realmObject;
         }
     }
     

@@ -29,7 +29,7 @@ namespace OfficerReports.Models.Scheduler
                 siteColor = "#5D91CA"; // Dark Blue
             }
 
-            var schedule = new Schedule
+            return new Schedule
             {
                 ScheduleId = shiftModel.ShiftId,
                 SiteName = shiftModel.ClientSite,
@@ -53,7 +53,6 @@ namespace OfficerReports.Models.Scheduler
                 EndTimezone = TimeZoneInfo.Local.Id,
                 SiteColor = siteColor
             };
-            return schedule;
         }
     }
 

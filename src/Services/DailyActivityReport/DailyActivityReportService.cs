@@ -37,13 +37,11 @@ public class DailyActivityReportService : ApiBaseService, IDailyActivityReportSe
         // No position is attached here; offline requests are cached for later sending.
         if (CanCallApi())
         {
-            var response = await ApiClient.Post<ApiRequest, ApiResponse>("Report/InsertDARandObservation", request);
-            return response;
+            return await ApiClient.Post<ApiRequest, ApiResponse>("Report/InsertDARandObservation", request);
         }
         else
         {
-            var response = await CacheData(request);
-            return response;
+            return await CacheData(request);
         }
     }
 }

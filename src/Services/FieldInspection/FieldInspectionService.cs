@@ -12,8 +12,7 @@ public class FieldInspectionService : ApiBaseService, IFieldInspectionService
 {
     public async Task<ApiResponse> CreateFieldInspectionRequest(CreateFieldInspectionRequest request)
     {
-        var locationService= App.ServiceProvider.GetRequiredService<ILocationService>();
-        var location =  await locationService.GetCurrentLocation(isInitialFetching: true);
+        var location = await App.ServiceProvider.GetRequiredService<ILocationService>().GetCurrentLocation(isInitialFetching: true);
         // Without a position the report is neither sent nor cached; the caller gets a response
         // flagged IgnoreResponse instead.
         if(location == null)
@@ -27,13 +26,11 @@ public class FieldInspectionService : ApiBaseService, IFieldInspectionService
             
         if (CanCallApi())
         {
-            var response = await ApiClient.Post<ApiRequest, ApiResponse>("Report/InsertInspectionReport", request);
-            return response;
+            return await ApiClient.Post<ApiRequest, ApiResponse>("Report/InsertInspectionReport", request);
         }
         else
         {
-            var response = await CacheData(request);
-            return response;
+            return await CacheData(request);
         }
     }
 

@@ -21,9 +21,7 @@ namespace OfficerReports.Services.PolicyManual
         public async Task<ApiResponse> GetAllPolicyManuals()
 		{
 			var response = await ApiClient.Get<ApiResponse>("Home/GetAllPolicyManuals");
-			// The cast throws InvalidCastException unless the parsed data is really a
-			// List<PolicyManual>.
-			var data = (List<PolicyManual>)response.GetApiDataList<PolicyManual>();
+			var data = response.GetApiDataList<PolicyManual>();
 			response.ProcessedData = ConvertToHierarchicalData(data);
 
 			return response;

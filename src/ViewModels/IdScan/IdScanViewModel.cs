@@ -80,7 +80,7 @@ public class IdScanViewModel : ViewModelBase
         // or a null list, skips the upload and tells the user nothing.
         if (Files?.Count == 3)
         {
-            var scan = new OfficerReports.ViewModels.IdScan.IdScan
+            var scan = new IdScan
             {
                 documentType = 1,
                 verifyFace = true,
@@ -108,8 +108,8 @@ public class IdScanViewModel : ViewModelBase
     {
         using var client = new HttpClient();
         client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", "<ID_SCAN_SECRET_KEY>");
-        var jsonContext = JsonConvert.SerializeObject(scan);
-        using var response = await client.PostAsync(new Uri(Constants.AppConstants.IdScanUrl).ToString(), new StringContent(jsonContext, Encoding.UTF8, "application/json"));
+        var json = JsonConvert.SerializeObject(scan);
+        using var response = await client.PostAsync(new Uri(Constants.AppConstants.IdScanUrl).ToString(), new StringContent(json, Encoding.UTF8, "application/json"));
     }
 }
 

@@ -50,18 +50,15 @@ public class LoneWorkerSafetyCheckViewModel : ViewModelBase
         {
             // The service must set ProcessedData to a List of LoneWorkerSafetyCheckLogs for this
             // call, or the cast throws.
-            var tempdata = ((List<LoneWorkerSafetyCheckLogs>)response.ProcessedData);
-
             // Assigning a new collection raises PropertyChanged, so the bound list rebinds to the
             // fresh data instead of receiving item-by-item changes.
-            LoneWorkerSafetyCheckLogs = new(tempdata);
+            LoneWorkerSafetyCheckLogs = new((List<LoneWorkerSafetyCheckLogs>)response.ProcessedData);
         });
         Func<Task<ApiResponse>> task = new(async () =>
         {
 
             // Only the signed-in officer's history is requested, keyed by their UserId as text.
-            ApiResponse response = await _loneWorkerSafetyCheckService.LoneWorkerSafetyCheckLogs(_userService.GetLoggedInUserInfo().UserId.ToString());
-            return response;
+            return await _loneWorkerSafetyCheckService.LoneWorkerSafetyCheckLogs(_userService.GetLoggedInUserInfo().UserId.ToString());
         });
 
         CallApi(task, action, preventMultipleCall: false, loaderTitle: null, showLoader: true);

@@ -53,8 +53,7 @@ namespace OfficerReports.ViewModels.SiteCheckReport
                 ClientId = SiteMenuViewModel.Site.ClientId,
                 IsAttachmentAdded = Files?.Count > 0
             };
-            var response = await _siteCheckReportService.CreateSiteCheckReport(report);
-            return response;
+            return await _siteCheckReportService.CreateSiteCheckReport(report);
         }
 
         public override Task InitializeAsync(IDictionary<string, object> query)

@@ -40,9 +40,7 @@ class ForgotUsernameViewModel : ViewModelBase
 
         CallApi(async () =>
         {
-            var res = await _forgotService.ForgotUsername(Email);
-
-            return res;
+            return await _forgotService.ForgotUsername(Email);
 
         }, response =>
         {

@@ -220,11 +220,9 @@ public partial class ChatMessageView : ContentPageBase
     {
         _platformServices.ShowToast(AppResource.Offline_Chat_Message);
 
-        string[] options = new string[] { AppResource.Resend, AppResource.Delete };
-
         // Returns the chosen label, or Cancel or null when dismissed, which matches neither branch
         // and leaves the message untouched.
-        string selectedOption = await DisplayActionSheet(AppResource.OperationSelection, AppResource.Cancel, null, options);
+        string selectedOption = await DisplayActionSheet(AppResource.OperationSelection, AppResource.Cancel, null, AppResource.Resend, AppResource.Delete);
 
         if (selectedOption == AppResource.Resend)
             await Model.ResendMessage(((sender as ImageButton).BindingContext as Message).MessageContent);

@@ -16,5 +16,5 @@ public partial class PolicyManualView
     /// Item templates bind taps through this property, since each row's BindingContext is the
     /// policy item itself.
     /// </summary>
-    public new PolicyManualViewModel Model => BindingContext as PolicyManualViewModel;
+    public PolicyManualViewModel Model => BindingContext as PolicyManualViewModel;
 }
