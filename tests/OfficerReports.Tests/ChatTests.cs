@@ -50,7 +50,7 @@ public class ChatTests
     private static ImageButton ErrorIcon(StackLayout stack, int index)
     {
         var icons = new List<ImageButton>();
-        Helpers.ViewExtension.FindViews((View)stack.Children[index], ref icons);
+        Helpers.ViewExtension.FindViews(stack.Children[index], ref icons);
         return icons.Single();
     }
 

@@ -23,7 +23,7 @@ public static class AccountEndpoints
             publicUser.Remove("password");
             var permissions = new JsonArray(store["roleActivityPermissions"]
                 .Where(p => (int)p["roleId"]! == (int)user["roleId"]!)
-                .Select(p => (JsonNode)p.DeepClone()).ToArray());
+                .Select(p => p.DeepClone()).ToArray());
 
             return Reply.Ok(new JsonObject
             {

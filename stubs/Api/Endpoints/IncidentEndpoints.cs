@@ -16,7 +16,7 @@ public static class IncidentEndpoints
             if (store.UserOf(request) == null)
                 return Reply.Unauthorized();
 
-            return Reply.Ok(new JsonArray(store["incidentChecklists"].Select(c => (JsonNode)c.DeepClone()).ToArray()));
+            return Reply.Ok(new JsonArray(store["incidentChecklists"].Select(c => c.DeepClone()).ToArray()));
         });
     }
 }

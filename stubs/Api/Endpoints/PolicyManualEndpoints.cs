@@ -14,7 +14,7 @@ public static class PolicyManualEndpoints
             if (store.UserOf(request) == null)
                 return Reply.Unauthorized();
 
-            return Reply.Ok(new JsonArray(store["policyManuals"].Select(m => (JsonNode)m.DeepClone()).ToArray()));
+            return Reply.Ok(new JsonArray(store["policyManuals"].Select(m => m.DeepClone()).ToArray()));
         });
 
         app.MapGet("/Client/GetSitePostOrder", (HttpRequest request, int clientSiteId) =>
@@ -24,7 +24,7 @@ public static class PolicyManualEndpoints
 
             return Reply.Ok(new JsonArray(store["postOrders"]
                 .Where(o => (int)o["clientSiteId"]! == clientSiteId)
-                .Select(o => (JsonNode)o.DeepClone()).ToArray()));
+                .Select(o => o.DeepClone()).ToArray()));
         });
     }
 }

@@ -29,5 +29,5 @@ public static class ShiftEndpoints
     }
 
     private static JsonArray Shifts(Store store, Func<JsonObject, bool> which) =>
-        new(store["shifts"].Where(which).OrderBy(s => (string)s["shiftStart"]).Select(s => (JsonNode)s.DeepClone()).ToArray());
+        new(store["shifts"].Where(which).OrderBy(s => (string)s["shiftStart"]).Select(s => s.DeepClone()).ToArray());
 }

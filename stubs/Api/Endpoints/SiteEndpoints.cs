@@ -16,7 +16,7 @@ public static class SiteEndpoints
                 return Reply.Unauthorized();
 
             var siteIds = store["userSites"].Where(s => (int)s["userId"]! == userId).Select(s => (int)s["clientSiteId"]!).ToList();
-            return Reply.Ok(new JsonArray(store["sites"].Where(s => siteIds.Contains((int)s["clientSiteId"]!)).Select(s => (JsonNode)s.DeepClone()).ToArray()));
+            return Reply.Ok(new JsonArray(store["sites"].Where(s => siteIds.Contains((int)s["clientSiteId"]!)).Select(s => s.DeepClone()).ToArray()));
         });
 
         app.MapGet("/Client/GetSiteMobileAppConfigurations", (HttpRequest request, int clientSiteId) =>
@@ -27,7 +27,7 @@ public static class SiteEndpoints
             return Reply.Ok(new JsonArray(store["siteConfigurations"]
                 .Where(c => (int)c["clientSiteId"]! == clientSiteId)
                 .OrderBy(c => (int?)c["order"] ?? 0)
-                .Select(c => (JsonNode)c.DeepClone()).ToArray()));
+                .Select(c => c.DeepClone()).ToArray()));
         });
 
         app.MapGet("/Home/GetMasterData", (HttpRequest request, int clientSiteId) =>

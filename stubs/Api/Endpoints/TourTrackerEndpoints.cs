@@ -16,7 +16,7 @@ public static class TourTrackerEndpoints
 
             return Reply.Ok(new JsonArray(store["tourStops"]
                 .Where(s => (int)s["clientSiteId"]! == clientSiteId && !(bool)s["isDeleted"]!)
-                .Select(s => (JsonNode)s.DeepClone()).ToArray()));
+                .Select(s => s.DeepClone()).ToArray()));
         });
 
         app.MapPost("/TourTracker/InsertTourStopScan", async (HttpRequest request) =>
@@ -46,7 +46,7 @@ public static class TourTrackerEndpoints
             return Reply.Ok(new JsonArray(store["tourStopScans"]
                 .Where(s => (int)s["clientSiteId"]! == clientSiteId && (int)s["userId"]! == (int)user["userId"]!)
                 .OrderByDescending(s => (int)s["tourStopScanId"]!)
-                .Select(s => (JsonNode)s.DeepClone()).ToArray()));
+                .Select(s => s.DeepClone()).ToArray()));
         });
     }
 }

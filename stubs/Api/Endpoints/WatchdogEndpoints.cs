@@ -26,7 +26,7 @@ public static class WatchdogEndpoints
             return Reply.Ok(new JsonArray(store["watchdogLogs"]
                 .Where(l => (int)l["userId"]! == userId)
                 .OrderByDescending(l => (DateTime)l["alertIssuedTime"]!)
-                .Select(l => (JsonNode)l.DeepClone()).ToArray()));
+                .Select(l => l.DeepClone()).ToArray()));
         });
 
         app.MapPost("/Watchdog/UpdateWatchdogLog", (HttpRequest request, int watchdogLogId) =>
