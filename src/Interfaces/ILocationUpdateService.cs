@@ -2,7 +2,7 @@ namespace OfficerReports.Interfaces;
 
 
 /// <summary>
-/// Named ILocationUpdateService to prevent it from being confused with the Microsoft.Maui.Devices.Sensors.ILocationService
+/// Named ILocationUpdateService to prevent it from being confused with OfficerReports.Services.LocationService.ILocationService
 /// </summary>
 public interface ILocationUpdateService
 {

@@ -77,7 +77,7 @@ public partial class LoneWorkerSafetyCheckNotification : Popup
             _checkedIn = true;
             // _timer is decremented after each second has passed: a tap while the label still
             // shows "Countdown: 1" is in time.
-            if (_timer == 0) // user checked out too late
+            if (_timer == 0) // user checked in too late
             {
                 _loneWorkerSafetyCheckNotificationService.SendLateAlert(_loneWorkerSafetyCheckLogId, _customerId);
             }
