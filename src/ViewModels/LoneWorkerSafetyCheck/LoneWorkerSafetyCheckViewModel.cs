@@ -34,7 +34,7 @@ public class LoneWorkerSafetyCheckViewModel : ViewModelBase
     }
 
     #endregion
-    #region Public Propertirs
+    #region Public Properties
 
     private ObservableCollection<LoneWorkerSafetyCheckLogs> _loneWorkerSafetyCheckLogs;
     public ObservableCollection<LoneWorkerSafetyCheckLogs> LoneWorkerSafetyCheckLogs
